@@ -1,0 +1,1113 @@
+namespace UpdateMwStNetto {
+    using Borland.Delphi;
+    using Borland.Vcl;
+    using System.ComponentModel;
+    using System;
+    using System.Runtime.CompilerServices;
+    
+    
+    /// <summary>
+    /// Represents the Delphi class TFUpdatMwStNetto.
+    /// </summary>
+    [Borland.Delphi.TUnitNameAttribute("UpdateMwStNetto")]
+    public partial class TFUpdatMwStNetto : Borland.Vcl.TForm {
+        
+        #region Methods
+        
+        public void FormActivate(object Sender) {
+            ADOQuery3.Active = false;
+            ADOQuery3.SQL.Clear();
+            // Reads only the first row of the parameter table. The six tax account ids and the two
+            // payment account ids are matched against entries by field position 0 to 7, so the
+            // column order in this select must not change.
+            ADOQuery3.SQL.Add("Select \"VERWALTUNG_PARAMETER\".\"ABZIEH_VORST_VOLL_KONTO_ID_FK\",\"VERWALTUNG_PARAMETER\".\"ABZIEH_VORST_HALB_KONTO_ID_FK\",\"VERWALTUNG_PARAMETER\".\"UST_VOL" +
+                    "L\",\"VERWALTUNG_PARAMETER\".\"UST_HALB\",\"VERWALTUNG_PARAMETER\".\"UST_16\",\"VERWALTUNG_PARAMETER\".\"VST_16" +
+                    "\",");
+            ADOQuery3.SQL.Add("\"VERWALTUNG_PARAMETER\".\"ZAHLUNG_VERANSTALTER_KT_ID_FK\",\"VERWALTUNG_PARAMETER\".\"ZAHLUNG_KUNDE_ID_" +
+                    "FK\" from \"VERWALTUNG_PARAMETER\"");
+            ADOQuery3.Active = true;
+            string luschs = Borland.Vcl.Units.SysUtils.Trim(ADOQuery3.Fields.get_Fields(0).Text);
+            string luschv = Borland.Vcl.Units.SysUtils.Trim(ADOQuery3.Fields.get_Fields(1).Text);
+            string luuvoll = Borland.Vcl.Units.SysUtils.Trim(ADOQuery3.Fields.get_Fields(2).Text);
+            string luuhalb = Borland.Vcl.Units.SysUtils.Trim(ADOQuery3.Fields.get_Fields(3).Text);
+            string luusat = Borland.Vcl.Units.SysUtils.Trim(ADOQuery3.Fields.get_Fields(4).Text);
+            string luvsat = Borland.Vcl.Units.SysUtils.Trim(ADOQuery3.Fields.get_Fields(5).Text);
+            string zveknr = Borland.Vcl.Units.SysUtils.Trim(ADOQuery3.Fields.get_Fields(6).Text);
+            string zkdknr = Borland.Vcl.Units.SysUtils.Trim(ADOQuery3.Fields.get_Fields(7).Text);
+            ADOQuery1.Active = false;
+            ADOQuery1.SQL.Clear();
+            // Picks only entries with a nonzero rate whose VAT amount is zero or missing, so
+            // entries already split are left alone and a second run does not recompute them.
+            ADOQuery1.SQL.Add("Select \"AUSZUG_ID_PK\",\"MWST_PRO\",\"EINNAHME\",\"AUSGABE\",\"KONTENRAHMEN_ID_FK\" from \"BANK_AUSZU" +
+                    "G\" where (\"MWST_PRO\" <> \'0\' and \"MWST_EUR\" = \'0\') or (\"MWST_PRO\" <> \'0\' and \"MWST_EUR\" is NULL)");
+            ADOQuery1.Active = true;
+            double mehrwst;
+            double nettbetr;
+            string mwsteur;
+            string netto;
+            while (!(ADOQuery1.Eof)) {
+                string ankey = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(0).Text);
+                string mat = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text);
+                string einah = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(2).Text);
+                string aus = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(3).Text);
+                string kto = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(4).Text);
+                mwsteur = "";
+                netto = "";
+                // Entries booked to any of the six tax accounts read from the parameter row get no
+                // VAT split here. This is a plain string comparison of trimmed field texts, so an
+                // account stored with a different text form is not treated as a tax account.
+                if (luschs != kto 
+                        && luschv != kto 
+                        && luuvoll != kto 
+                        && luuhalb != kto 
+                        && luusat != kto 
+                        && luvsat != kto) {
+                    // Income wins when both income and expense are set; the expense is only used
+                    // when income is exactly the text "0". An empty income field is not "0", so it
+                    // goes to StrToFloat.
+                    if (einah != "0") {
+                        // The gross amount includes VAT, so the VAT share is gross * rate / (100 +
+                        // rate). For example, 119 at rate 19 gives 119 * 19 / 119 = 19, and the
+                        // net amount becomes 100. StrToInt fails on a rate with a decimal part,
+                        // which ends the whole run.
+                        mehrwst = CheckFinite(Borland.Vcl.Units.SysUtils.StrToFloat(einah) 
+                                    * Borland.Vcl.Units.SysUtils.StrToInt(mat) / (100 + Borland.Vcl.Units.SysUtils.StrToInt(mat)));
+                        mwsteur = Borland.Vcl.Units.SysUtils.FloatToStr(mehrwst);
+                        // The net amount is taken from the formatted VAT string rather than from
+                        // mehrwst, so net plus VAT equals gross exactly as both values are written
+                        // out.
+                        nettbetr = CheckFinite(Borland.Vcl.Units.SysUtils.StrToFloat(einah) - Borland.Vcl.Units.SysUtils.StrToFloat(mwsteur));
+                        netto = Borland.Vcl.Units.SysUtils.FloatToStr(nettbetr);
+                    }
+                    else {
+                        if (aus != "0") {
+                            mehrwst = CheckFinite(Borland.Vcl.Units.SysUtils.StrToFloat(aus) 
+                                        * Borland.Vcl.Units.SysUtils.StrToInt(mat) / (100 + Borland.Vcl.Units.SysUtils.StrToInt(mat)));
+                            mwsteur = Borland.Vcl.Units.SysUtils.FloatToStr(mehrwst);
+                            nettbetr = CheckFinite(Borland.Vcl.Units.SysUtils.StrToFloat(aus) - Borland.Vcl.Units.SysUtils.StrToFloat(mwsteur));
+                            netto = Borland.Vcl.Units.SysUtils.FloatToStr(nettbetr);
+                        }
+                    }
+                    // Entries with both income and expense at "0" still get written, with VAT and
+                    // net set to "0", so they drop out of the selection on the next run.
+                    if (string.IsNullOrEmpty(mwsteur)) {
+                        mwsteur = "0";
+                    }
+                    if (string.IsNullOrEmpty(netto)) {
+                        netto = "0";
+                    }
+                    // ADOQuery2 is reused for every update, so its SQL is cleared and the
+                    // parameters are bound again each time.
+                    ADOQuery2.SQL.Clear();
+                    ADOQuery2.SQL.Add("Update \"BANK_AUSZUG\" Set \"MWST_EUR\"=:MWST_EUR, \"BETRAG_NETTO\"=:BETRAG_NETTO where \"AUSZUG_ID_PK\"=:AUSZUG_ID_PK");
+                    // FloatToStr follows the locale decimal separator. Commas become points so the
+                    // value is stored with a point as the separator.
+                    ADOQuery2.Parameters.ParamByName("MWST_EUR").Value = mwsteur.Replace(',', '.');
+                    ADOQuery2.Parameters.ParamByName("BETRAG_NETTO").Value = netto.Replace(',', '.');
+                    ADOQuery2.Parameters.ParamByName("AUSZUG_ID_PK").Value = ankey ?? "";
+                    ADOQuery2.ExecSQL();
+                }
+                ADOQuery1.Next();
+            }
+            ADOQuery1.Active = false;
+            ADOQuery1.SQL.Clear();
+            // Runs after the split loop. Tax-account entries that carry a transaction reference
+            // end with VAT and net at zero no matter what was in them before. The parameter table
+            // sits in the join without a key, so each of its rows can return an entry again; the
+            // repeated update does no harm.
+            ADOQuery1.SQL.Add("Select \"AUSZUG_ID_PK\",\"VORGANG_ID_FK\" from \"BANK_AUSZUG\",\"VERWALTUNG_PARAMETER\" where (" +
+                    "\"VORGANG_ID_FK\" <> \'\' and  \"VERWALTUNG_PARAMETER\".\"ABZIEH_VORST_VOLL_KONTO_ID_FK\"=\"BA" +
+                    "NK_AUSZUG\".\"KONTENRAHMEN_ID_FK\") ");
+            ADOQuery1.SQL.Add("or  (\"VORGANG_ID_FK\" <> \'\' and \"VERWALTUNG_PARAMETER\".\"ABZIEH_VORST_HALB_KONTO_ID_FK\"=\"" +
+                    "BANK_AUSZUG\".\"KONTENRAHMEN_ID_FK\") or");
+            ADOQuery1.SQL.Add("(\"VORGANG_ID_FK\" <> \'\' and  \"VERWALTUNG_PARAMETER\".\"UST_VOLL\"=\"BANK_AUSZUG\".\"KONTENRAHMEN" +
+                    "_ID_FK\") or (\"VORGANG_ID_FK\" <> \'\' and  \"VERWALTUNG_PARAMETER\".\"UST_HALB\"=\"BANK_AUSZU" +
+                    "G\".\"KONTENRAHMEN_ID_FK\")");
+            ADOQuery1.SQL.Add(" or (\"VORGANG_ID_FK\" <> \'\' and  \"VERWALTUNG_PARAMETER\".\"UST_16\"=\"BANK_AUSZUG\".\"KONTENRAHMEN_I" +
+                    "D_FK\") or (\"VORGANG_ID_FK\" <> \'\' and  \"VERWALTUNG_PARAMETER\".\"VST_16\"=\"BANK_AUSZUG\".\"" +
+                    "KONTENRAHMEN_ID_FK\")");
+            ADOQuery1.Active = true;
+            while (!(ADOQuery1.Eof)) {
+                string vorgsatz = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text);
+                string ankey = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(0).Text);
+                // The SQL already excludes empty references. This check also skips references made
+                // only of blanks, which Trim turns into empty.
+                if (!string.IsNullOrEmpty(vorgsatz)) {
+                    this.ADOQuery2.SQL.Clear();
+                    this.ADOQuery2.SQL.Add("Update \"BANK_AUSZUG\" Set \"MWST_EUR\"=\'0\', \"BETRAG_NETTO\"=\'0\' where \"AUSZUG_ID_PK\"=:AUSZUG_ID_PK");
+                    this.ADOQuery2.Parameters.ParamByName("AUSZUG_ID_PK").Value = ankey ?? "";
+                    this.ADOQuery2.ExecSQL();
+                }
+                ADOQuery1.Next();
+            }
+            ADOQuery1.Active = false;
+            ADOQuery1.SQL.Clear();
+            // Same pass as above, but keyed on the policy reference instead of the transaction
+            // reference.
+            ADOQuery1.SQL.Add("Select \"AUSZUG_ID_PK\",\"POLICE\" from \"BANK_AUSZUG\",\"VERWALTUNG_PARAMETER\" where (\"POLICE\" " +
+                    "<> \'\' and  \"VERWALTUNG_PARAMETER\".\"ABZIEH_VORST_VOLL_KONTO_ID_FK\"=\"BANK_AUSZUG\".\"KONTENR" +
+                    "AHMEN_ID_FK\") ");
+            ADOQuery1.SQL.Add("or  (\"POLICE\" <> \'\' and \"VERWALTUNG_PARAMETER\".\"ABZIEH_VORST_HALB_KONTO_ID_FK\"=\"BANK_AUS" +
+                    "ZUG\".\"KONTENRAHMEN_ID_FK\") or");
+            ADOQuery1.SQL.Add("(\"POLICE\" <> \'\' and  \"VERWALTUNG_PARAMETER\".\"UST_VOLL\"=\"BANK_AUSZUG\".\"KONTENRAHMEN_ID_FK\"" +
+                    ") or (\"POLICE\" <> \'\' and  \"VERWALTUNG_PARAMETER\".\"UST_HALB\"=\"BANK_AUSZUG\".\"KONTENRAHMEN" +
+                    "_ID_FK\")");
+            ADOQuery1.SQL.Add(" or (\"POLICE\" <> \'\' and  \"VERWALTUNG_PARAMETER\".\"UST_16\"=\"BANK_AUSZUG\".\"KONTENRAHMEN_ID_FK\")" +
+                    " or (\"POLICE\" <> \'\' and  \"VERWALTUNG_PARAMETER\".\"VST_16\"=\"BANK_AUSZUG\".\"KONTENRAHMEN_ID_FK" +
+                    "\")");
+            ADOQuery1.Active = true;
+            while (!(ADOQuery1.Eof)) {
+                string police = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text);
+                string ankey = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(0).Text);
+                if (!string.IsNullOrEmpty(police)) {
+                    this.ADOQuery2.SQL.Clear();
+                    this.ADOQuery2.SQL.Add("Update \"BANK_AUSZUG\" Set \"MWST_EUR\"=\'0\', \"BETRAG_NETTO\"=\'0\' where \"AUSZUG_ID_PK\"=:AUSZUG_ID_PK");
+                    this.ADOQuery2.Parameters.ParamByName("AUSZUG_ID_PK").Value = ankey ?? "";
+                    this.ADOQuery2.ExecSQL();
+                }
+                ADOQuery1.Next();
+            }
+            // Both payment accounts also get their VAT rate set to "0". Because of that, the first
+            // pass does not select their entries again on a later run.
+            this.ADOQuery2.SQL.Clear();
+            this.ADOQuery2.SQL.Add("Update \"BANK_AUSZUG\" Set \"MWST_EUR\"=\'0\', \"BETRAG_NETTO\"=\'0\', \"MWST_PRO\"=" +
+                            "\'0\' where \"KONTENRAHMEN_ID_FK\"=:KONTENRAHMEN_ID_FK");
+            // If the parameter row leaves this account empty, the update matches only entries
+            // whose account id equals the empty string.
+            this.ADOQuery2.Parameters.ParamByName("KONTENRAHMEN_ID_FK").Value = zveknr ?? "";
+            this.ADOQuery2.ExecSQL();
+            this.ADOQuery2.SQL.Clear();
+            this.ADOQuery2.SQL.Add("Update \"BANK_AUSZUG\" Set \"MWST_EUR\"=\'0\', \"BETRAG_NETTO\"=\'0\', \"MWST_PRO\"=" +
+                            "\'0\' where \"KONTENRAHMEN_ID_FK\"=:KONTENRAHMEN_ID_FK");
+            this.ADOQuery2.Parameters.ParamByName("KONTENRAHMEN_ID_FK").Value = zkdknr ?? "";
+            this.ADOQuery2.ExecSQL();
+            // The form's whole work happens on activation, and then it closes itself. Each time it
+            // is shown, all the updates run again.
+            UpdateMwStNetto.Units.UpdateMwStNetto.FUpdatMwStNetto.Close();
+        }
+        
+        /// <summary>
+        /// Guards the computed amounts. When the rate is -100 the divisor becomes zero, and any NaN
+        /// or infinite result is reported as an overflow instead of being written to the table.
+        /// </summary>
+        private static double CheckFinite(double value) {
+            if (double.IsNaN(value) || double.IsInfinity(value)) {
+                throw new OverflowException();
+            }
+            return value;
+        }
+        #endregion
+        
+        #region Constructors
+        /// <summary>
+        /// Makes sure the unit's class constructor has run before this form type is used.
+        /// </summary>
+        static TFUpdatMwStNetto() {
+            RuntimeHelpers.RunClassConstructor(typeof(UpdateMwStNetto.Units.UpdateMwStNetto).TypeHandle);
+        }
+        
+        /// <summary>
+        /// Initializes a new instance of the <see cref="TFUpdatMwStNetto"/> class.
+        /// </summary>
+        public TFUpdatMwStNetto(System.ComponentModel.Component AOwner) : 
+                base(AOwner) {
+        }
+        
+        /// <summary>
+        /// Initializes a new instance of the <see cref="TFUpdatMwStNetto"/> class.
+        /// </summary>
+        [Borland.Delphi.TIdentifierAttribute("CreateNew")]
+        public TFUpdatMwStNetto(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValueAttribute(0)] int Dummy, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.DefaultParameterValueAttribute(default(Borland.Vcl.CreateFlags))] Borland.Vcl.CreateFlags flags) : 
+                base(AOwner, Dummy, flags) {
+        }
+        #endregion
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of TFUpdatMwStNetto.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        [System.CLSCompliantAttribute(false)]
+        public partial class UpdateMwStNettoFactory : Borland.Vcl.TForm.FormFactory {
+            
+            #region Constructors
+            /// <summary>
+            /// Class reference for the form. It records the instance type and links to the TForm
+            /// class reference as its parent.
+            /// </summary>
+            public UpdateMwStNettoFactory() {
+                FInstanceTypeHandle = typeof(UpdateMwStNetto.TFUpdatMwStNetto).TypeHandle;
+                FClassParent = Borland.Vcl.TForm.FormFactory.Instance;
+            }
+            
+            /// <summary>
+            /// Publishes the single factory instance, then forces the form's class constructor to
+            /// run.
+            /// </summary>
+            static UpdateMwStNettoFactory() {
+                Instance = new UpdateMwStNetto.TFUpdatMwStNetto.UpdateMwStNettoFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(UpdateMwStNetto.TFUpdatMwStNetto).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            public override object CreateInstance(System.ComponentModel.Component AOwner) {
+                object result = new UpdateMwStNetto.TFUpdatMwStNetto(AOwner);
+                return result;
+            }
+            
+            public override object CreateInstance(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValueAttribute(0)] int Dummy, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.DefaultParameterValueAttribute(default(Borland.Vcl.CreateFlags))] Borland.Vcl.CreateFlags flags) {
+                object result = new UpdateMwStNetto.TFUpdatMwStNetto(AOwner, Dummy, flags);
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+}
+
+namespace Borland.Vcl {
+    using Borland.Delphi;
+    using System;
+    using System.Runtime.CompilerServices;
+    
+    
+    /// <summary>
+    /// Represents the Delphi class TDockTree.
+    /// </summary>
+    [TUnitNameAttribute("Borland.Vcl.Controls")]
+    public partial class TDockTree : System.IDisposable, IDockManager {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of TDockTree.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        [System.CLSCompliantAttribute(false)]
+        public partial class DockTreeFactory : FactoryBase {
+            
+            #region Constructors
+            /// <summary>
+            /// Class reference for TDockTree. It has no parent class reference set.
+            /// </summary>
+            public DockTreeFactory() {
+                FInstanceTypeHandle = typeof(TDockTree).TypeHandle;
+            }
+            
+            static DockTreeFactory() {
+                Instance = new TDockTree.DockTreeFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(TDockTree).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            /// <summary>
+            /// Creates a dock tree for the given dock site.
+            /// </summary>
+            public virtual object CreateInstance(TWinControl DockSite) {
+                object result = new Borland.Vcl.TDockTree(DockSite);
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+    
+    /// <summary>
+    /// Represents the internal class ObjectHolder.
+    /// </summary>
+    internal partial class ObjectHolder : System.IDisposable {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of ObjectHolder.
+        /// </summary>
+        [System.CLSCompliantAttribute(false)]
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        protected internal partial class ObjectHolderFactory : FactoryBase {
+            
+            #region Constructors
+            public ObjectHolderFactory() {
+                FInstanceTypeHandle = typeof(ObjectHolder).TypeHandle;
+            }
+            
+            static ObjectHolderFactory() {
+                Instance = new ObjectHolder.ObjectHolderFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(ObjectHolder).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            /// <summary>
+            /// Creates a new ObjectHolder.
+            /// </summary>
+            public virtual object CreateInstance() {
+                object result = new ObjectHolder();
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+}
+
+namespace Borland.Vcl {
+    using Borland.Delphi;
+    using System;
+    using System.Runtime.CompilerServices;
+    
+    
+    /// <summary>
+    /// Represents the Delphi class TResData.
+    /// </summary>
+    [TUnitNameAttribute("Borland.Vcl.Graphics")]
+    public abstract partial class TResData : System.IDisposable {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of TResData.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        [System.CLSCompliantAttribute(false)]
+        public partial class ResDataFactory : FactoryBase {
+            
+            #region Constructors
+            public ResDataFactory() {
+                FInstanceTypeHandle = typeof(TResData).TypeHandle;
+            }
+            
+            static ResDataFactory() {
+                Instance = new TResData.ResDataFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(TResData).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            public virtual object CreateInstance() {
+                // TResData is abstract, so instances are created through reflection with
+                // non-public constructors allowed rather than with new.
+                object result = Activator.CreateInstance(typeof(Borland.Vcl.TResData), true);
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+    
+    /// <summary>
+    /// Represents the Delphi class TFontData.
+    /// </summary>
+    [TUnitNameAttribute("Borland.Vcl.Graphics")]
+    public partial class TFontData : TResData {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of TFontData.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        [System.CLSCompliantAttribute(false)]
+        public partial class FontDataFactory : TResData.ResDataFactory {
+            
+            #region Constructors
+            /// <summary>
+            /// Parent class reference is the TResData factory, which matches the class hierarchy.
+            /// </summary>
+            public FontDataFactory() {
+                FInstanceTypeHandle = typeof(TFontData).TypeHandle;
+                FClassParent = TResData.ResDataFactory.Instance;
+            }
+            
+            static FontDataFactory() {
+                Instance = new TFontData.FontDataFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(TFontData).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            public override object CreateInstance() {
+                object result = new TFontData();
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+    
+    /// <summary>
+    /// Represents the internal class DataHolder.
+    /// </summary>
+    internal partial class DataHolder {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of DataHolder.
+        /// </summary>
+        [System.CLSCompliantAttribute(false)]
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        protected internal partial class DataHolderFactory : FactoryBase {
+            
+            #region Constructors
+            public DataHolderFactory() {
+                FInstanceTypeHandle = typeof(DataHolder).TypeHandle;
+            }
+            
+            static DataHolderFactory() {
+                Instance = new DataHolder.DataHolderFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(DataHolder).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            public virtual object CreateInstance() {
+                object result = new DataHolder();
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+}
+
+namespace Borland.Vcl {
+    using Borland.Delphi;
+    using System;
+    using System.Runtime.CompilerServices;
+    
+    
+    /// <summary>
+    /// Represents the Delphi class TPenData.
+    /// </summary>
+    [TUnitNameAttribute("Borland.Vcl.Graphics")]
+    public partial class TPenData : TPaletteColoredData {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of TPenData.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        [System.CLSCompliantAttribute(false)]
+        public partial class PenDataFactory : TPaletteColoredData.PaletteColoredDataFactory {
+            
+            #region Constructors
+            /// <summary>
+            /// Parent class reference is the TPaletteColoredData factory, which matches the class
+            /// hierarchy.
+            /// </summary>
+            public PenDataFactory() {
+                FInstanceTypeHandle = typeof(TPenData).TypeHandle;
+                FClassParent = TPaletteColoredData.PaletteColoredDataFactory.Instance;
+            }
+            
+            static PenDataFactory() {
+                Instance = new TPenData.PenDataFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(TPenData).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            public override object CreateInstance() {
+                object result = new TPenData();
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+    
+    /// <summary>
+    /// Represents the Delphi class TPaletteColoredData.
+    /// </summary>
+    [TUnitNameAttribute("Borland.Vcl.Graphics")]
+    public abstract partial class TPaletteColoredData : TResData {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of TPaletteColoredData.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        [System.CLSCompliantAttribute(false)]
+        public partial class PaletteColoredDataFactory : TResData.ResDataFactory {
+            
+            #region Constructors
+            public PaletteColoredDataFactory() {
+                FInstanceTypeHandle = typeof(TPaletteColoredData).TypeHandle;
+                FClassParent = TResData.ResDataFactory.Instance;
+            }
+            
+            static PaletteColoredDataFactory() {
+                Instance = new TPaletteColoredData.PaletteColoredDataFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(TPaletteColoredData).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            public override object CreateInstance() {
+                // TPaletteColoredData is abstract, so instances are created through reflection
+                // with non-public constructors allowed rather than with new.
+                object result = Activator.CreateInstance(typeof(TPaletteColoredData), true);
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+
+    /// <summary>
+    /// Represents the Delphi class TBrushData.
+    /// </summary>
+    [TUnitNameAttribute("Borland.Vcl.Graphics")]
+    public partial class TBrushData : TPaletteColoredData {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of TBrushData.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        [System.CLSCompliantAttribute(false)]
+        public partial class BrushDataFactory : TPaletteColoredData.PaletteColoredDataFactory {
+            
+            #region Constructors
+            /// <summary>
+            /// Parent class reference is the TPaletteColoredData factory, which matches the class
+            /// hierarchy.
+            /// </summary>
+            public BrushDataFactory() {
+                FInstanceTypeHandle = typeof(TBrushData).TypeHandle;
+                FClassParent = TPaletteColoredData.PaletteColoredDataFactory.Instance;
+            }
+            
+            static BrushDataFactory() {
+                Instance = new TBrushData.BrushDataFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(TBrushData).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            public override object CreateInstance() {
+                object result = new TBrushData();
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+    
+    /// <summary>
+    /// Represents the Delphi class TBitmapImage.
+    /// </summary>
+    [TUnitNameAttribute("Borland.Vcl.Graphics")]
+    public partial class TBitmapImage : TSharedImage {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of TBitmapImage.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        [System.CLSCompliantAttribute(false)]
+        public partial class BitmapImageFactory : TSharedImage.SharedImageFactory {
+            
+            #region Constructors
+            /// <summary>
+            /// Parent class reference is the TSharedImage factory, which matches the class
+            /// hierarchy.
+            /// </summary>
+            public BitmapImageFactory() {
+                FInstanceTypeHandle = typeof(TBitmapImage).TypeHandle;
+                FClassParent = TSharedImage.SharedImageFactory.Instance;
+            }
+            
+            static BitmapImageFactory() {
+                Instance = new TBitmapImage.BitmapImageFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(TBitmapImage).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            public override object CreateInstance() {
+                object result = new TBitmapImage();
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+    
+    /// <summary>
+    /// Represents the Delphi class TSharedImage.
+    /// </summary>
+    [TUnitNameAttribute("Borland.Vcl.Graphics")]
+    public abstract partial class TSharedImage : System.IDisposable {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of TSharedImage.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        [System.CLSCompliantAttribute(false)]
+        public partial class SharedImageFactory : FactoryBase {
+            
+            #region Constructors
+            public SharedImageFactory() {
+                FInstanceTypeHandle = typeof(TSharedImage).TypeHandle;
+            }
+            
+            static SharedImageFactory() {
+                Instance = new TSharedImage.SharedImageFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(TSharedImage).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            public virtual object CreateInstance() {
+                // TSharedImage is abstract, so instances are created through reflection with
+                // non-public constructors allowed rather than with new.
+                object result = Activator.CreateInstance(typeof(TSharedImage), true);
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+}
+
+namespace Borland.Vcl {
+    using Borland.Delphi;
+    using System;
+    using System.Runtime.CompilerServices;
+
+    
+    /// <summary>
+    /// Represents the internal class HandleHolder.
+    /// </summary>
+    internal partial class HandleHolder : TResHandleWrapper {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of HandleHolder.
+        /// </summary>
+        [System.CLSCompliantAttribute(false)]
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        protected internal partial class HandleHolderFactory : TResHandleWrapper.ResHandleWrapperFactory {
+            
+            #region Constructors
+            /// <summary>
+            /// Parent class reference is the TResHandleWrapper factory, which matches the class
+            /// hierarchy.
+            /// </summary>
+            public HandleHolderFactory() {
+                FInstanceTypeHandle = typeof(HandleHolder).TypeHandle;
+                FClassParent = TResHandleWrapper.ResHandleWrapperFactory.Instance;
+            }
+            
+            static HandleHolderFactory() {
+                Instance = new HandleHolder.HandleHolderFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(HandleHolder).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            public override object CreateInstance() {
+                object result = new HandleHolder();
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+    
+    /// <summary>
+    /// Represents the Delphi class TResHandleWrapper.
+    /// </summary>
+    [TUnitNameAttribute("Borland.Vcl.Graphics")]
+    public partial class TResHandleWrapper : System.IDisposable {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of TResHandleWrapper.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        [System.CLSCompliantAttribute(false)]
+        public partial class ResHandleWrapperFactory : FactoryBase {
+            
+            #region Constructors
+            public ResHandleWrapperFactory() {
+                FInstanceTypeHandle = typeof(TResHandleWrapper).TypeHandle;
+            }
+            
+            static ResHandleWrapperFactory() {
+                Instance = new TResHandleWrapper.ResHandleWrapperFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(TResHandleWrapper).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            public virtual object CreateInstance() {
+                object result = new TResHandleWrapper();
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+    
+    /// <summary>
+    /// Represents the Delphi class EInvalidGraphic.
+    /// </summary>
+    [Borland.Delphi.TUnitNameAttribute("Borland.Vcl.Graphics")]
+    public partial class EInvalidGraphic : System.Exception {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of EInvalidGraphic.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        [System.CLSCompliantAttribute(false)]
+        public partial class InvalidGraphicFactory : FactoryBase {
+            
+            #region Constructors
+            public InvalidGraphicFactory() {
+                FInstanceTypeHandle = typeof(EInvalidGraphic).TypeHandle;
+            }
+            
+            static InvalidGraphicFactory() {
+                Instance = new EInvalidGraphic.InvalidGraphicFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(EInvalidGraphic).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            /// <summary>
+            /// Offers the three usual exception constructors: no arguments, a message, and a
+            /// message with an inner exception.
+            /// </summary>
+            public virtual object CreateInstance() {
+                object result = new EInvalidGraphic();
+                return result;
+            }
+            
+            public virtual object CreateInstance(string message) {
+                object result = new EInvalidGraphic(message);
+                return result;
+            }
+            
+            public virtual object CreateInstance(string message, System.Exception innerException) {
+                object result = new EInvalidGraphic(message, innerException);
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+    
+    /// <summary>
+    /// Represents the Delphi class EInvalidGraphicOperation.
+    /// </summary>
+    [TUnitNameAttribute("Borland.Vcl.Graphics")]
+    public partial class EInvalidGraphicOperation : System.Exception {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of EInvalidGraphicOperation.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        [System.CLSCompliantAttribute(false)]
+        public partial class InvalidGraphicOperationFactory : FactoryBase {
+            
+            #region Constructors
+            public InvalidGraphicOperationFactory() {
+                FInstanceTypeHandle = typeof(EInvalidGraphicOperation).TypeHandle;
+            }
+            
+            static InvalidGraphicOperationFactory() {
+                Instance = new EInvalidGraphicOperation.InvalidGraphicOperationFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(EInvalidGraphicOperation).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            /// <summary>
+            /// Offers the three usual exception constructors: no arguments, a message, and a
+            /// message with an inner exception.
+            /// </summary>
+            public virtual object CreateInstance() {
+                object result = new EInvalidGraphicOperation();
+                return result;
+            }
+            
+            public virtual object CreateInstance(string message) {
+                object result = new EInvalidGraphicOperation(message);
+                return result;
+            }
+            
+            public virtual object CreateInstance(string message, System.Exception innerException) {
+                object result = new EInvalidGraphicOperation(message, innerException);
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+
+    /// <summary>
+    /// Represents the Delphi class TMetafileImage.
+    /// </summary>
+    [TUnitNameAttribute("Borland.Vcl.Graphics")]
+    public partial class TMetafileImage : TSharedImage {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of TMetafileImage.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        [System.CLSCompliantAttribute(false)]
+        public partial class MetafileImageFactory : TSharedImage.SharedImageFactory {
+            
+            #region Constructors
+            /// <summary>
+            /// Parent class reference is the TSharedImage factory, which matches the class
+            /// hierarchy.
+            /// </summary>
+            public MetafileImageFactory() {
+                FInstanceTypeHandle = typeof(TMetafileImage).TypeHandle;
+                FClassParent = TSharedImage.SharedImageFactory.Instance;
+            }
+            
+            static MetafileImageFactory() {
+                Instance = new TMetafileImage.MetafileImageFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(TMetafileImage).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            public override object CreateInstance() {
+                object result = new TMetafileImage();
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+    
+    /// <summary>
+    /// Represents the internal class ListHolder.
+    /// </summary>
+    internal partial class ListHolder : TList, System.IDisposable {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of ListHolder.
+        /// </summary>
+        [System.CLSCompliantAttribute(false)]
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        protected internal partial class ListHolderFactory : TList.ListFactory {
+            
+            #region Constructors
+            /// <summary>
+            /// Parent class reference is the TList factory, which matches the class hierarchy.
+            /// </summary>
+            public ListHolderFactory() {
+                FInstanceTypeHandle = typeof(ListHolder).TypeHandle;
+                FClassParent = TList.ListFactory.Instance;
+            }
+            
+            static ListHolderFactory() {
+                Instance = new ListHolder.ListHolderFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(ListHolder).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            public override object CreateInstance() {
+                object result = new ListHolder();
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+    
+    /// <summary>
+    /// Represents the internal class ResourceHolder.
+    /// </summary>
+    internal partial class ResourceHolder {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of ResourceHolder.
+        /// </summary>
+        [System.CLSCompliantAttribute(false)]
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        protected internal partial class ResourceHolderFactory : FactoryBase {
+            
+            #region Constructors
+            public ResourceHolderFactory() {
+                FInstanceTypeHandle = typeof(ResourceHolder).TypeHandle;
+            }
+            
+            static ResourceHolderFactory() {
+                Instance = new ResourceHolder.ResourceHolderFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(ResourceHolder).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            public virtual object CreateInstance() {
+                object result = new ResourceHolder();
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+    
+    /// <summary>
+    /// Represents the Delphi class TIconImage.
+    /// </summary>
+    [TUnitNameAttribute("Borland.Vcl.Graphics")]
+    public partial class TIconImage : TSharedImage {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of TIconImage.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        [System.CLSCompliantAttribute(false)]
+        public partial class IconImageFactory : TSharedImage.SharedImageFactory {
+            
+            #region Constructors
+            /// <summary>
+            /// Parent class reference is the TSharedImage factory, which matches the class
+            /// hierarchy.
+            /// </summary>
+            public IconImageFactory() {
+                FInstanceTypeHandle = typeof(TIconImage).TypeHandle;
+                FClassParent = TSharedImage.SharedImageFactory.Instance;
+            }
+            
+            static IconImageFactory() {
+                Instance = new TIconImage.IconImageFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(TIconImage).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            public override object CreateInstance() {
+                object result = new TIconImage();
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+    
+    /// <summary>
+    /// Represents the internal class ImageHolder.
+    /// </summary>
+    internal partial class ImageHolder {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of ImageHolder.
+        /// </summary>
+        [System.CLSCompliantAttribute(false)]
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        protected internal partial class ImageHolderFactory : FactoryBase {
+            
+            #region Constructors
+            public ImageHolderFactory() {
+                FInstanceTypeHandle = typeof(ImageHolder).TypeHandle;
+            }
+            
+            static ImageHolderFactory() {
+                Instance = new ImageHolder.ImageHolderFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(ImageHolder).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            public virtual object CreateInstance() {
+                object result = new ImageHolder();
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+
+    /// <summary>
+    /// Represents the internal class PlainHolder.
+    /// </summary>
+    internal partial class PlainHolder {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of PlainHolder.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        [System.CLSCompliantAttribute(false)]
+        protected internal partial class PlainHolderFactory : FactoryBase {
+            
+            #region Constructors
+            public PlainHolderFactory() {
+                FInstanceTypeHandle = typeof(PlainHolder).TypeHandle;
+            }
+            
+            static PlainHolderFactory() {
+                Instance = new PlainHolder.PlainHolderFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(PlainHolder).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            public virtual object CreateInstance() {
+                object result = new PlainHolder();
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+    
+    /// <summary>
+    /// Represents the Delphi class TControlActionLink.
+    /// </summary>
+    [TUnitNameAttribute("Borland.Vcl.Controls")]
+    public partial class TControlActionLink : TActionLink {
+        
+        #region Nested Types
+        /// <summary>
+        /// Represents the Delphi class reference of TControlActionLink.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+        [System.CLSCompliantAttribute(false)]
+        public partial class ControlActionLinkFactory : TActionLink.ActionLinkFactory {
+            
+            #region Constructors
+            /// <summary>
+            /// Parent class reference is the TActionLink factory, which matches the class
+            /// hierarchy.
+            /// </summary>
+            public ControlActionLinkFactory() {
+                FInstanceTypeHandle = typeof(TControlActionLink).TypeHandle;
+                FClassParent = TActionLink.ActionLinkFactory.Instance;
+            }
+            
+            static ControlActionLinkFactory() {
+                Instance = new TControlActionLink.ControlActionLinkFactory();
+                RuntimeHelpers.RunClassConstructor(typeof(TControlActionLink).TypeHandle);
+            }
+            #endregion
+            
+            #region Methods
+            /// <summary>
+            /// Creates the action link bound to the given client.
+            /// </summary>
+            public override object CreateInstance(object AClient) {
+                object result = new TControlActionLink(AClient);
+                return result;
+            }
+            #endregion
+        }
+        #endregion
+    }
+}
