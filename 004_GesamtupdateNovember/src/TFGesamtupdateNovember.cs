@@ -6,13 +6,6 @@ using Borland.Delphi;
 using Borland.Vcl;
 using Borland.Vcl.Units;
 using Borland.Delphi.Units;
-using Borland.Vcl.Classes;
-using Borland.Vcl.Design;
-using Borland.Vcl.Db;
-using Borland.Vcl.ComCtrls;
-using Borland.Vcl.StdCtrls;
-using Borland.Vcl.ExtCtrls;
-using Borland.Vcl.Forms;
 namespace Gesamtupdate_November
 {
 	[TUnitNameAttribute("Gesamtupdate_November")]

@@ -626,35 +626,35 @@ namespace DBUpdate
     public TFGesamtupdate(System.ComponentModel.Component AOwner)
              : base(AOwner) {}
     [TIdentifier("CreateNew")]
-    public TFGesamtupdate(System.ComponentModel.Component AOwner, [DefaultParameterValue(0)] Int32 Dummy, [DefaultParameterValue( (hw)0 )] [In] Borland.Vcl.hw  r)
+    public TFGesamtupdate(System.ComponentModel.Component AOwner, [DefaultParameterValue(0)] Int32 Dummy, [DefaultParameterValue( (CreateFlags)0 )] [In] Borland.Vcl.CreateFlags  r)
              : base(AOwner, Dummy, r) {}
     /// <summary>
     /// runtime type info object for TFGesamtupdate
     /// </summary>
     [ComVisible(false)]
     [CLSCompliant(false)]
-    public partial class ho : TForm.eq
+    public partial class ho : TForm.FormFactory
     {
       public ho() : base()
       {
         // Links this type info object to TFGesamtupdate, with TForm's type info as its parent.
         FInstanceTypeHandle = typeof(TFGesamtupdate).TypeHandle;
-        FClassParent = TForm.eq.nv;
+        FClassParent = TForm.FormFactory.Instance;
       }
       
       static ho()
       {
         // A single instance of the type info is created when the class is first used.
-        qu = new TFGesamtupdate.ho();
+        Instance = new TFGesamtupdate.ho();
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TFGesamtupdate).TypeHandle);
       }
-      public override System.Object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner)
+      public override System.Object CreateInstance(System.ComponentModel.Component AOwner)
       {
         // Creates the form with just an owner, for construction by type info.
         System.Object r = new TFGesamtupdate(AOwner);
         return r;
       }
-      public override System.Object __n031d950c2947446590b0e203(System.ComponentModel.Component AOwner, [DefaultParameterValue(0)] Int32 Dummy, [In] [DefaultParameterValue( (hw)0 )] Borland.Vcl.hw  r)
+      public override System.Object CreateInstance(System.ComponentModel.Component AOwner, [DefaultParameterValue(0)] Int32 Dummy, [In] [DefaultParameterValue( (CreateFlags)0 )] Borland.Vcl.CreateFlags  r)
       {
         // Creates the form through the CreateNew style constructor, passing the extra arguments
         // through unchanged.

@@ -1,0 +1,36 @@
+// What Delphi's form file held for TFUpdatMwStNetto: its components, created with the form and
+// joined to one connection (the setting UpdateDB in App.config), and OnActivate joined to
+// FormActivate; beside it the unit class with the form variable.
+using System.Configuration;
+using Borland.Vcl;
+
+namespace UpdateMwStNetto
+{
+  public partial class TFUpdatMwStNetto
+  {
+    public TADOConnection ADOConnection1;
+    public TADOQuery ADOQuery1, ADOQuery2, ADOQuery3;
+
+    protected override void InitializeComponent()
+    {
+      ADOConnection1 = new TADOConnection(this) { ConnectionString = ConfigurationManager.ConnectionStrings["UpdateDB"].ConnectionString };
+      ADOQuery1 = new TADOQuery(this) { Connection = ADOConnection1 };
+      ADOQuery2 = new TADOQuery(this) { Connection = ADOConnection1 };
+      ADOQuery3 = new TADOQuery(this) { Connection = ADOConnection1 };
+      OnActivate = FormActivate;
+    }
+
+    public partial class UpdateMwStNettoFactory
+    {
+      public static new TForm.FormFactory Instance;
+    }
+  }
+}
+
+namespace UpdateMwStNetto.Units
+{
+  public static class UpdateMwStNetto
+  {
+    public static TFUpdatMwStNetto FUpdatMwStNetto;
+  }
+}
