@@ -13,7 +13,7 @@ namespace UpdateMwStNetto
 
     protected override void InitializeComponent()
     {
-      ADOConnection1 = new TADOConnection(this) { ConnectionString = ConfigurationManager.ConnectionStrings["UpdateDB"].ConnectionString };
+      ADOConnection1 = new TADOConnection(this) { ConnectionString = ConfigurationManager.ConnectionStrings["UpdateDB"]?.ConnectionString };
       ADOQuery1 = new TADOQuery(this) { Connection = ADOConnection1 };
       ADOQuery2 = new TADOQuery(this) { Connection = ADOConnection1 };
       ADOQuery3 = new TADOQuery(this) { Connection = ADOConnection1 };
