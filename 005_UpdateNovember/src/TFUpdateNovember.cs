@@ -105,7 +105,7 @@ public partial class TFUpdateNovember : TForm
             ADOQuery2!.SQL!.Clear();
             ADOQuery2!.SQL!.Add(
                 "Update \"VORGANG_BARVERKAUF\" Set \"RESTZAHLUNG\"='"
-                    + SysUtils.Trim(ADOQuery1!.Fields![1].Text)
+                    + SysUtils.Trim(ADOQuery1!.Fields![1].Text).Replace(",","\u002E")
                     + "'"
                     + " where \"BARVERKAUF_ID_PK\" ="
                     + ":BARVERKAUF_ID_PK"
