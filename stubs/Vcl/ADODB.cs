@@ -76,6 +76,7 @@ namespace Borland.Vcl
     private List<object[]> FRows;
     private int FFieldCount;
     private int FRecNo;
+    private bool FEof;
 
     protected TDataSet(Component AOwner) : base(AOwner) { }
 
@@ -88,26 +89,31 @@ namespace Borland.Vcl
         if (value == Active)
           return;
         FRows = null;
-        if (value)
-          (FRows, FFieldCount) = OpenCursor();
+        if (!value)
+          return;
+        (FRows, FFieldCount) = OpenCursor();
         FRecNo = 0;
+        FEof = FRows.Count == 0;
       }
     }
 
     protected abstract (List<object[]> Rows, int FieldCount) OpenCursor();
 
-    public bool Eof => FRecNo >= Rows.Count;
+    public bool Eof => FEof;
 
     public int RecordCount => Rows.Count;
 
+    /// <summary>Moves to the next record; past the last one, Eof is set and the last stays current.</summary>
     public void Next()
     {
-      if (!Eof)
+      if (FRecNo + 1 < RecordCount)
         FRecNo++;
+      else
+        FEof = true;
     }
 
-    /// <summary>The current record; past the end, or on an empty result, every field is NULL.</summary>
-    public TFields Fields => new TFields(Eof ? new object[FFieldCount] : Rows[FRecNo]);
+    /// <summary>The current record; on an empty result every field is NULL.</summary>
+    public TFields Fields => new TFields(RecordCount == 0 ? new object[FFieldCount] : Rows[FRecNo]);
 
     private List<object[]> Rows => FRows ?? throw new InvalidOperationException($"{GetType().Name}: Cannot perform this operation on a closed dataset");
   }
@@ -188,7 +194,8 @@ namespace Borland.Vcl
 
     protected override (List<object[]> Rows, int FieldCount) OpenCursor()
     {
-      using var connection = Open(out FbCommand command);
+      using var connection = Open();
+      using var command = NewCommand(connection);
       using var reader = command.ExecuteReader();
       var rows = new List<object[]>();
       while (reader.Read())
@@ -202,18 +209,24 @@ namespace Borland.Vcl
 
     protected int Execute()
     {
-      using var connection = Open(out FbCommand command);
+      using var connection = Open();
+      using var command = NewCommand(connection);
       return command.ExecuteNonQuery();
     }
 
-    private FbConnection Open(out FbCommand Command)
+    private FbConnection Open()
     {
       var connection = new FbConnection(Connection.ConnectionString);
       connection.Open();
-      Command = new FbCommand(FCommandText, connection);
-      foreach (var parameter in Parameters.Items)
-        Command.Parameters.Add(new FbParameter { Value = parameter.Value ?? DBNull.Value });
       return connection;
+    }
+
+    private FbCommand NewCommand(FbConnection Connection)
+    {
+      var command = new FbCommand(FCommandText, Connection);
+      foreach (var parameter in Parameters.Items)
+        command.Parameters.Add(new FbParameter { Value = parameter.Value ?? DBNull.Value });
+      return command;
     }
   }
 

@@ -20,7 +20,6 @@ namespace Borland.Vcl
   public partial class TForm : TComponent
   {
     private string FCaption = "";
-    private bool FClosed;
 
     public TNotifyEvent OnActivate;
 
@@ -46,9 +45,9 @@ namespace Borland.Vcl
       }
     }
 
-    public void Close() => FClosed = true;
+    public void Close() => Closed = true;
 
-    internal bool Closed => FClosed;
+    internal bool Closed { get; private set; }
 
     /// <summary>The class reference of TForm, the base of the forms' own class references.</summary>
     public class FormFactory

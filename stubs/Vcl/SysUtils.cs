@@ -3,6 +3,7 @@
 // short date format of LANG).
 using System;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using Borland.Delphi;
 
 namespace Borland.Vcl
@@ -52,50 +53,19 @@ namespace Borland.Vcl.Units
     /// <summary>Delphi's general format with 15 significant digits: 1234.5 gives "1234,5" under de-DE.</summary>
     public static string FloatToStr(double Value) => Value.ToString("G15", CultureInfo.CurrentCulture);
 
-    /// <summary>Delphi's Format for the fixed-point spec %[-][width][.precision]f.</summary>
+    /// <summary>Delphi's Format for fixed-point specs %[width][.precision]f, such as "%10.2f":
+    /// the number in the current culture, padded with blanks on the left to the width.</summary>
     public static string Format(string Format, object[] Args)
     {
-      var result = new System.Text.StringBuilder();
-      int arg = 0, i = 0;
-      while (i < Format.Length)
+      int arg = 0;
+      return Regex.Replace(Format, @"%(\d*)(?:\.(\d+))?(.)", spec =>
       {
-        if (Format[i] != '%')
-        {
-          result.Append(Format[i++]);
-          continue;
-        }
-        int start = i++;
-        if (i < Format.Length && Format[i] == '%')
-        {
-          result.Append(Format[i++]);
-          continue;
-        }
-        bool left = i < Format.Length && Format[i] == '-';
-        if (left)
-          i++;
-        int width = ReadNumber(Format, ref i, 0);
-        int precision = 2;
-        if (i < Format.Length && Format[i] == '.')
-        {
-          i++;
-          precision = ReadNumber(Format, ref i, 0);
-        }
-        if (i >= Format.Length || char.ToLowerInvariant(Format[i]) != 'f' || arg >= Args.Length
-            || !(Args[arg] is double || Args[arg] is float || Args[arg] is decimal || Args[arg] is int))
-          throw new EConvertError($"Format '{Format.Substring(start)}' invalid or incompatible with argument");
-        i++;
+        if (spec.Groups[3].Value != "f" || arg >= Args.Length || Args[arg] is not (double or float or decimal or int))
+          throw new EConvertError($"Format '{Format}' invalid or incompatible with argument");
+        string precision = spec.Groups[2].Success ? spec.Groups[2].Value : "2";
         string text = Convert.ToDouble(Args[arg++], CultureInfo.InvariantCulture).ToString("F" + precision, CultureInfo.CurrentCulture);
-        result.Append(left ? text.PadRight(width) : text.PadLeft(width));
-      }
-      return result.ToString();
-    }
-
-    private static int ReadNumber(string S, ref int i, int Default)
-    {
-      int start = i;
-      while (i < S.Length && char.IsAsciiDigit(S[i]))
-        i++;
-      return i > start ? int.Parse(S.AsSpan(start, i - start), CultureInfo.InvariantCulture) : Default;
+        return text.PadLeft(spec.Groups[1].Length > 0 ? int.Parse(spec.Groups[1].Value, CultureInfo.InvariantCulture) : 0);
+      });
     }
 
     /// <summary>Reads a date in the order of the current culture's short date format with its
