@@ -19,8 +19,6 @@ namespace Borland.Vcl
 
   public partial class TForm : TComponent
   {
-    private string FCaption = "";
-
     public TNotifyEvent OnActivate;
 
     /// <summary>Creates the form and its components from the form's part.</summary>
@@ -35,14 +33,10 @@ namespace Borland.Vcl
     /// <summary>What the form file held: each form's part creates its components here.</summary>
     protected virtual void InitializeComponent() { }
 
+    /// <summary>Shown as the window title would be: one line on standard output.</summary>
     public string Caption
     {
-      get => FCaption;
-      set
-      {
-        FCaption = value;
-        Console.WriteLine(value);
-      }
+      set => Console.WriteLine(value);
     }
 
     public void Close() => Closed = true;
