@@ -1,7 +1,8 @@
 // Stand-in for Borland's VCL for .NET runtime: string lists and the ADO data access components
 // (TStrings, TStringList, TDataSet, TCustomADODataSet, TADOQuery, TADOConnection). The database
 // work is handed on to FirebirdSql.Data.FirebirdClient; each statement commits on its own, as ADO
-// does by default.
+// does by default. Parameter values go to Firebird as text, as ADO hands on a string, so that
+// Firebird itself converts them (and rounds text into NUMERIC columns).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -157,7 +158,7 @@ namespace Borland.Vcl
     public TParameters Parameters { get; private set; } = new TParameters();
 
     /// <summary>Sets the statement: the dataset closes and its parameters are rebuilt from the
-    /// text, where each :NAME outside quotes is one parameter.</summary>
+    /// text, where each :NAME outside quotes is one parameter, handed on as text.</summary>
     protected void SetCommandText(string Text)
     {
       Active = false;
@@ -180,7 +181,7 @@ namespace Borland.Vcl
           while (i < Text.Length && IsNameChar(Text[i]))
             i++;
           parameters.Items.Add(new TParameter(Text.Substring(start, i - start)));
-          command.Append('?');
+          command.Append("CAST(? AS VARCHAR(8191))");
           i--;
           continue;
         }

@@ -40,12 +40,12 @@ namespace UpdatePrograms.Tests
     [Fact]
     public void GrossIsSplitIntoVatAndNet()
     {
-      Entry(1, "1200", 19, 119m, 0m);
+      Entry(1, "1200", 19, 100m, 0m);
       Entry(2, "1200", 19, 0m, 0m, Vat: 0m);
 
       Run();
 
-      Assert.Equal(new object[] { 19m, 100m, 19 }, VatNetRate(1));
+      Assert.Equal(new object[] { 15.97m, 84.03m, 19 }, VatNetRate(1));
       Assert.Equal(new object[] { 0m, 0m, 19 }, VatNetRate(2));
     }
 
