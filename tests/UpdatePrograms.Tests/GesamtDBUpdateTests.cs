@@ -26,14 +26,18 @@ namespace UpdatePrograms.Tests
     public void BirthDatesAreSplitIntoDayMonthAndYear()
     {
       Db.Insert("KUNDE", new { KD_ID_PK = "1", LF_NR = "1", GEB_DATUM = "24.12.1961" });
+      Db.Insert("KUNDE", new { KD_ID_PK = "2", LF_NR = "2", GEB_DATUM = "1.2.1961" });
       Db.Insert("KUNDE_AP", new { KD_AP_ID_PK = "1", LF_NR = "7", GEB_DATUM = "01.02.1970" });
+      Db.Insert("KUNDE_AP", new { KD_AP_ID_PK = "2", LF_NR = "8", GEB_DATUM = "1.2.1970" });
       Db.Insert("VERWALTUNG_MITARBEITER", new { MITARBEITER_ID_PK = "3", GEB_DATUM = "15.08.1980" });
+      Db.Insert("VERWALTUNG_MITARBEITER", new { MITARBEITER_ID_PK = "4", GEB_DATUM = "15.8.1980" });
 
       Run();
 
       Assert.Equal(new object[] { 24, 12, 1961 }, CustomerDate("1"));
-      Assert.Equal(new object[] { 1, 2, 1970 }, Db.Rows("select KUNDE_AP_TAG, KUNDE_AP_MONAT, KUNDE_AP_JAHR from KUNDE_AP").Single());
-      Assert.Equal(new object[] { 15, 8, 1980 }, Db.Rows("select MITARBEITER_TAG, MITARBEITER_MONAT, MITARBEITER_JAHR from VERWALTUNG_MITARBEITER").Single());
+      Assert.Equal(new object[] { 1, 2, 1961 }, CustomerDate("2"));
+      Assert.All(Db.Rows("select KUNDE_AP_TAG, KUNDE_AP_MONAT, KUNDE_AP_JAHR from KUNDE_AP"), row => Assert.Equal(new object[] { 1, 2, 1970 }, row));
+      Assert.All(Db.Rows("select MITARBEITER_TAG, MITARBEITER_MONAT, MITARBEITER_JAHR from VERWALTUNG_MITARBEITER"), row => Assert.Equal(new object[] { 15, 8, 1980 }, row));
     }
 
     [Fact]
@@ -78,6 +82,7 @@ namespace UpdatePrograms.Tests
       Db.Insert("KUNDE_AP", new { KD_AP_ID_PK = "1", LF_NR = "1", KD_ID_FK = "K1", NAME1 = "1234" });
       Db.Insert("KUNDE_AP", new { KD_AP_ID_PK = "2", LF_NR = "2", KD_ID_FK = "", NAME1 = "4711" });
       Db.Insert("KUNDE_AP", new { KD_AP_ID_PK = "3", LF_NR = "3", KD_ID_FK = "K1", NAME1 = "Meier", NAME2 = "Jo" });
+      Db.Insert("KUNDE_AP", new { KD_AP_ID_PK = "4", LF_NR = "4", KD_ID_FK = "", NAME1 = "0815", NAME2 = "Schmidt" });
 
       Run();
 
@@ -85,6 +90,7 @@ namespace UpdatePrograms.Tests
       Assert.Equal(new object[] { "Muster", "Max", "K1" }, contacts[0]);
       Assert.Equal(new object[] { "Beispiel", "Eva", "K2" }, contacts[1]);
       Assert.Equal(new object[] { "Meier", "Jo", "K1" }, contacts[2]);
+      Assert.Equal(new object[] { "0815", "Schmidt", "" }, contacts[3]);
     }
 
     [Fact]

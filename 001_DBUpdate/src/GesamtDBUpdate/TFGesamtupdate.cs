@@ -23,6 +23,7 @@ namespace GesamtDBUpdate
 			((TCustomADODataSet) ADOQuery1).Active = true;
 			System.Int32 T, M, J, K6;
 			System.String PK_WERT, text, textber, name1, name2, x, KD_vergleich;
+			System.String[] Teile;
 			TDateTime ppDate;
 			TADOQuery HH;
 			TStrings y;
@@ -42,12 +43,13 @@ namespace GesamtDBUpdate
 							// current locale, EConvertError sends the row to the catch block, and
 							// day, month and year are written as 0.
 							ppDate = SysUtils.StrToDate(((TDataSet) ADOQuery1).Fields.get_Fields(0).Text.Trim());
-							// The fixed positions assume day and month as two digits each with one
-							// separator between them, for example "24.12.1961". The year is
-							// everything from position 6 on.
-							T = SysUtils.StrToInt(((TDataSet) ADOQuery1).Fields.get_Fields(0).Text.Trim().Substring(0, 2));
-							M = SysUtils.StrToInt(((TDataSet) ADOQuery1).Fields.get_Fields(0).Text.Trim().Substring(3, 2));
-							J = SysUtils.StrToInt(((TDataSet) ADOQuery1).Fields.get_Fields(0).Text.Trim().Substring(6));
+							// The text is split at the date separator that StrToDate accepted, so
+							// "1.2.1961" gives day 1 and month 2 as "01.02.1961" does. The year is
+							// the third part.
+							Teile = ((TDataSet) ADOQuery1).Fields.get_Fields(0).Text.Trim().Split(System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator);
+							T = SysUtils.StrToInt(Teile[0]);
+							M = SysUtils.StrToInt(Teile[1]);
+							J = SysUtils.StrToInt(Teile[2]);
 							// A year that comes out with one or two digits is expanded with a
 							// pivot of 7. "95" becomes 1995 and "05" becomes 2005. Because
 							// StrToInt drops the leading zero, "07" parses as 7 and becomes 1907.
@@ -130,9 +132,10 @@ namespace GesamtDBUpdate
 						try
 						{
 							ppDate = SysUtils.StrToDate(((TDataSet) ADOQuery1).Fields.get_Fields(0).Text.Trim());
-							T = SysUtils.StrToInt(((TDataSet) ADOQuery1).Fields.get_Fields(0).Text.Trim().Substring(0, 2));
-							M = SysUtils.StrToInt(((TDataSet) ADOQuery1).Fields.get_Fields(0).Text.Trim().Substring(3, 2));
-							J = SysUtils.StrToInt(((TDataSet) ADOQuery1).Fields.get_Fields(0).Text.Trim().Substring(6));
+							Teile = ((TDataSet) ADOQuery1).Fields.get_Fields(0).Text.Trim().Split(System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator);
+							T = SysUtils.StrToInt(Teile[0]);
+							M = SysUtils.StrToInt(Teile[1]);
+							J = SysUtils.StrToInt(Teile[2]);
 							K6 = SysUtils.IntToStr(J).Length;
 							if (K6<=2)
 							{
@@ -207,9 +210,10 @@ namespace GesamtDBUpdate
 						try
 						{
 							ppDate = SysUtils.StrToDate(((TDataSet) ADOQuery1).Fields.get_Fields(0).Text.Trim());
-							T = SysUtils.StrToInt(((TDataSet) ADOQuery1).Fields.get_Fields(0).Text.Trim().Substring(0, 2));
-							M = SysUtils.StrToInt(((TDataSet) ADOQuery1).Fields.get_Fields(0).Text.Trim().Substring(3, 2));
-							J = SysUtils.StrToInt(((TDataSet) ADOQuery1).Fields.get_Fields(0).Text.Trim().Substring(6));
+							Teile = ((TDataSet) ADOQuery1).Fields.get_Fields(0).Text.Trim().Split(System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.DateSeparator);
+							T = SysUtils.StrToInt(Teile[0]);
+							M = SysUtils.StrToInt(Teile[1]);
+							J = SysUtils.StrToInt(Teile[2]);
 							K6 = SysUtils.IntToStr(J).Length;
 							if (K6<=2)
 							{
@@ -393,7 +397,8 @@ namespace GesamtDBUpdate
 					((TCustomADODataSet) ADOQuery2).Active = false;
 					ADOQuery2.SQL.Clear();
 					// Without a customer key, NAME1 (field 2) is used as a VORGANG LF_NR to find
-					// the customer. The names and the customer key are then written back.
+					// the customer. When one is found, the names and the customer key are written
+					// back; otherwise the record is left as it is.
 					ADOQuery2.SQL.Add("Select "+"\""+"KUNDE"+"\""+"."+"\""+"NAME1"+"\""+","+"\""+"KUNDE"+"\""+"."+"\""+"NAME2"+
 						"\""+","+"\""+"KUNDE"+"\""+"."+"\""+"KD_ID_PK"+"\""+" from "+"\""+"VORGANG"+"\""+","+"\""+"KUNDE"+"\""+
 						" where ("+"\""+"VORGANG"+"\""+"."+"\""+"KD_ID_FK"+"\""+"= "+"\""+"KUNDE"+"\""+"."+"\""+"KD_ID_PK"+"\""+") and ("
@@ -415,7 +420,10 @@ namespace GesamtDBUpdate
 					PP.Parameters.ParamByName("NAME2").Value = name2;
 					PP.Parameters.ParamByName("KD_ID_FK").Value = KD_vergleich;
 					PP.Parameters.ParamByName("LF_NR").Value = (((TDataSet) ADOQuery1).Fields.get_Fields(0).Text.Trim());
-					PP.ExecSQL();
+					if (((TDataSet) ADOQuery2).RecordCount != 0)
+					{
+						PP.ExecSQL();
+					}
 				}
 				// The names are reset for each contact record.
 				name1 = "";
