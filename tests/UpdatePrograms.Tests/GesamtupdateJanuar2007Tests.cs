@@ -46,8 +46,8 @@ namespace UpdatePrograms.Tests
 
       Run();
 
-      Assert.Equal(new object[] { "000002", "R0007", "000001", "000001", "000001", "000042" },
-        Db.Rows("select VORGANG_ID_FK, VORGANG_RECHNUNG_NR, VORGANG_GUTSCHRIFT_NR, VORGANG_ANGEBOT_NR, VORGANG_STORNO_NR, KD_SCHLUESSEL from VERWALTUNG_PARAMETER").Single());
+      Assert.Equal(new object[] { "000002", "R0007", "000001", "000001", "000001", "000042", "000001", "1" },
+        Db.Rows("select VORGANG_ID_FK, VORGANG_RECHNUNG_NR, VORGANG_GUTSCHRIFT_NR, VORGANG_ANGEBOT_NR, VORGANG_STORNO_NR, KD_SCHLUESSEL, BELEG_NR_KREIS, INTERN_NR_KREIS from VERWALTUNG_PARAMETER").Single());
     }
 
     [Fact]
@@ -105,7 +105,9 @@ namespace UpdatePrograms.Tests
       Assert.Equal("100", Next("99"));
       Assert.Equal("12", Next("11"));
       Assert.Equal("000099", Next("000099", "0"));
-      Assert.Throws<EConvertError>(() => Next("000000"));
+      Assert.Equal("000001", Next("000000"));
+      Assert.Equal("00000002", Next("00000001"));
+      Assert.Equal("000002", Next(" 000001"));
     }
   }
 }

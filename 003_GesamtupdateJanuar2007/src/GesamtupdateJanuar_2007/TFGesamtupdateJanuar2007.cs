@@ -134,8 +134,9 @@ namespace GesamtupdateJanuar_2007
 		        trprok="";
 		        trbelnr="";
 		        trbelkrnr="";
-		        belegnr="";
-		        belegnrkr="";
+		        // Without a row to number, the counters read above are written back unchanged.
+		        belegnr=belegnrmem_verw;
+		        belegnrkr=belegkrmem_verw;
 
 		        while (!ADOQuery1.Eof)
 		    	{

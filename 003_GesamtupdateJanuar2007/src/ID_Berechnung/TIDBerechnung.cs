@@ -29,10 +29,11 @@ namespace ID_Berechnung
                 int Abstrich = 0;
                 int I = 0;
                 int Obergrenze = 0;
+                // Blanks around Last_ID are dropped first, so the scan below reads its digits only.
+                Last_ID = SysUtils.Trim(Last_ID);
                 Gesamtstellen = SysUtils.Trim(Last_ID)?.Length ?? 0;
                 // Abstrich keeps the trimmed width and is used both as the scan limit and as the
-                // target width for padding. Leading or trailing blanks in Last_ID are not counted
-                // here but are still indexed by the scan below.
+                // target width for padding.
                 Abstrich = Gesamtstellen;
                 if (Gesamtstellen > 0) {
                     do {
@@ -42,6 +43,9 @@ namespace ID_Berechnung
                         Gesamtstellen--;
                     } while (!(Gesamtstellen <= 0));
                 }
+                // X starts as the whole ID, which is what is read when the scan finds no nonzero
+                // digit in the first seven positions, such as "00000001" or "000000".
+                X = Last_ID;
                 I = 1;
                 Zähler = I;
                 Obergrenze = Abstrich;
@@ -51,8 +55,9 @@ namespace ID_Berechnung
                     Obergrenze++;
                     // Each pass tests whether position Zähler is the first nonzero digit, and if
                     // so, X becomes Last_ID from that position on. Only the first seven positions
-                    // are checked, so an ID whose first nonzero digit is eighth or later leaves X
-                    // unset. Every digit read must parse with StrToInt, otherwise the call fails.
+                    // are checked, so an ID whose first nonzero digit is eighth or later keeps X as
+                    // the whole ID. Every digit read must parse with StrToInt, otherwise the call
+                    // fails.
                     do {
                         if (Zähler == 1 && SysUtils.StrToInt(Last_ID[0].ToString()) != 0) {
                             Ende = Zähler - 1;
@@ -79,8 +84,8 @@ namespace ID_Berechnung
                         Zähler++;
                     } while (!(Zähler == Obergrenze));
                 }
-                // X is parsed and incremented, so "00000099" yields X = "100". If no nonzero digit
-                // was found, X is still empty and StrToInt fails.
+                // X is parsed and incremented, so "00000099" yields X = "100" and "000000" yields
+                // X = "1".
                 X = SysUtils.IntToStr(SysUtils.StrToInt(SysUtils.Trim(X)) + 1);
                 A = X?.Length ?? 0;
                 // The padding below brings the result back to the width Abstrich. For example,
