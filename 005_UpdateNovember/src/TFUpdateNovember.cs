@@ -38,9 +38,9 @@ public partial class TFUpdateNovember : TForm
         ADOQuery1.ExecSQL();
 
         ADOQuery1!.SQL!.Clear();
-        // KD_NAME2 is set to a blank only on rows where KD_NAME1 is NULL.
+        // On rows where KD_NAME1 is NULL, KD_NAME1 and a NULL KD_NAME2 are set to a blank.
         ADOQuery1!.SQL!.Add(
-            "Update \"VORGANG_BARVERKAUF\" Set \"KD_NAME1\"=' ',\"KD_NAME2\"=' ' where \"KD_NAME1\" is NULL"
+            "Update \"VORGANG_BARVERKAUF\" Set \"KD_NAME1\"=' ',\"KD_NAME2\"=COALESCE(\"KD_NAME2\",' ') where \"KD_NAME1\" is NULL"
         );
         ADOQuery1.ExecSQL();
 
@@ -101,11 +101,14 @@ public partial class TFUpdateNovember : TForm
         while (!ADOQuery1!.Eof)
         {
             // Each row keeps its current PREIS as RESTZAHLUNG. This covers only rows where
-            // RESTZAHLUNG is still NULL.
+            // RESTZAHLUNG is still NULL. An empty PREIS counts as 0, as in the loop below.
+            var Preis = SysUtils.Trim(ADOQuery1!.Fields![1].Text);
+            if (string.IsNullOrEmpty(Preis))
+                Preis = "0";
             ADOQuery2!.SQL!.Clear();
             ADOQuery2!.SQL!.Add(
                 "Update \"VORGANG_BARVERKAUF\" Set \"RESTZAHLUNG\"='"
-                    + SysUtils.Trim(ADOQuery1!.Fields![1].Text).Replace(",","\u002E")
+                    + Preis.Replace(",","\u002E")
                     + "'"
                     + " where \"BARVERKAUF_ID_PK\" ="
                     + ":BARVERKAUF_ID_PK"
@@ -310,11 +313,12 @@ public partial class TFUpdateNovember : TForm
             int Monat, Tag, Jahr;
             try
             {
-                // GEB_DATUM is read as DD.MM.YYYY by position. For example, "07.03.1985" gives Tag
-                // 7, Monat 3, Jahr 1985.
-                Tag = SysUtils.StrToInt(K_Geburtstag.Substring(0, 2));
-                Monat = SysUtils.StrToInt(K_Geburtstag.Substring(3, 2));
-                Jahr = SysUtils.StrToInt(K_Geburtstag.Substring(6, 4));
+                // GEB_DATUM is read as D.M.YYYY, split at the dots. For example, "07.03.1985" and
+                // "7.3.1985" give Tag 7, Monat 3, Jahr 1985.
+                var Teile = K_Geburtstag.Split('.');
+                Tag = SysUtils.StrToInt(Teile[0]);
+                Monat = SysUtils.StrToInt(Teile[1]);
+                Jahr = SysUtils.StrToInt(Teile[2].Substring(0, 4));
             }
             catch (EConvertError e)
             {
@@ -323,6 +327,12 @@ public partial class TFUpdateNovember : TForm
                 Jahr = 0;
             }
             catch (System.ArgumentOutOfRangeException e)
+            {
+                Tag = 0;
+                Monat = 0;
+                Jahr = 0;
+            }
+            catch (System.IndexOutOfRangeException e)
             {
                 Tag = 0;
                 Monat = 0;

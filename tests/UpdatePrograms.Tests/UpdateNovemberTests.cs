@@ -59,21 +59,25 @@ namespace UpdatePrograms.Tests
     {
       Db.Insert("VORGANG_BARVERKAUF", new { BARVERKAUF_ID_PK = "1", POLICE = "P2", PREIS = 400m, RESTZAHLUNG = 1m });
       Db.Insert("VORGANG_BARVERKAUF", new { BARVERKAUF_ID_PK = "2", PREIS = 99.50m });
+      Db.Insert("VORGANG_BARVERKAUF", new { BARVERKAUF_ID_PK = "3" });
 
       Run();
 
       Assert.Equal(new object[] { 0m, 400m }, Sale("1"));
       Assert.Equal(new object[] { 0m, 99.50m }, Sale("2"));
+      Assert.Equal(new object[] { 0m, 0m }, Sale("3"));
     }
 
     [Fact]
-    public void BirthDatesAreSplitByPosition()
+    public void BirthDatesAreSplitAtTheDots()
     {
       Db.Insert("KUNDE", new { KD_ID_PK = "1", LF_NR = "1", GEB_DATUM = "07.03.1985" });
+      Db.Insert("KUNDE", new { KD_ID_PK = "2", LF_NR = "2", GEB_DATUM = "7.3.1985" });
 
       Run();
 
       Assert.Equal(new object[] { 7, 3, 1985 }, CustomerDate("1"));
+      Assert.Equal(new object[] { 7, 3, 1985 }, CustomerDate("2"));
     }
 
     [Fact]
