@@ -63,9 +63,8 @@ namespace UpdateMwStNetto {
                         && luusat != kto 
                         && luvsat != kto) {
                     // Income wins when both income and expense are set; the expense is only used
-                    // when income is exactly the text "0". An empty income field is not "0", so it
-                    // goes to StrToFloat.
-                    if (einah != "0") {
+                    // when income is the text "0" or empty. An empty expense counts as "0" too.
+                    if (einah != "0" && einah != "") {
                         // The gross amount includes VAT, so the VAT share is gross * rate / (100 +
                         // rate). For example, 119 at rate 19 gives 119 * 19 / 119 = 19, and the
                         // net amount becomes 100. StrToInt fails on a rate with a decimal part,
@@ -80,7 +79,7 @@ namespace UpdateMwStNetto {
                         netto = Borland.Vcl.Units.SysUtils.FloatToStr(nettbetr);
                     }
                     else {
-                        if (aus != "0") {
+                        if (aus != "0" && aus != "") {
                             mehrwst = CheckFinite(Borland.Vcl.Units.SysUtils.StrToFloat(aus) 
                                         * Borland.Vcl.Units.SysUtils.StrToInt(mat) / (100 + Borland.Vcl.Units.SysUtils.StrToInt(mat)));
                             mwsteur = Borland.Vcl.Units.SysUtils.FloatToStr(mehrwst);
@@ -88,8 +87,8 @@ namespace UpdateMwStNetto {
                             netto = Borland.Vcl.Units.SysUtils.FloatToStr(nettbetr);
                         }
                     }
-                    // Entries with both income and expense at "0" still get written, with VAT and
-                    // net set to "0", so they drop out of the selection on the next run.
+                    // Entries with both income and expense at "0" or empty still get written, with
+                    // VAT and net set to "0", so they drop out of the selection on the next run.
                     if (string.IsNullOrEmpty(mwsteur)) {
                         mwsteur = "0";
                     }

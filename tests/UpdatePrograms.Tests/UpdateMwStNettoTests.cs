@@ -28,7 +28,7 @@ namespace UpdatePrograms.Tests
       Db.Activate(form, form.ADOConnection1);
     }
 
-    private void Entry(int Id, string Account, int Rate, decimal Income, decimal Expense, decimal? Vat = null, decimal? Net = null, string Booking = null, string Police = null) =>
+    private void Entry(int Id, string Account, int Rate, decimal? Income, decimal? Expense, decimal? Vat = null, decimal? Net = null, string Booking = null, string Police = null) =>
       Db.Insert("BANK_AUSZUG", new
       {
         AUSZUG_ID_PK = Id, KONTENRAHMEN_ID_FK = Account, MWST_PRO = Rate, EINNAHME = Income, AUSGABE = Expense,
@@ -54,11 +54,15 @@ namespace UpdatePrograms.Tests
     {
       Entry(1, "1200", 19, 119m, 50m);
       Entry(2, "1200", 7, 0m, 107m);
+      Entry(3, "1200", 7, null, 107m);
+      Entry(4, "1200", 7, null, null);
 
       Run();
 
       Assert.Equal(new object[] { 19m, 100m, 19 }, VatNetRate(1));
       Assert.Equal(new object[] { 7m, 100m, 7 }, VatNetRate(2));
+      Assert.Equal(new object[] { 7m, 100m, 7 }, VatNetRate(3));
+      Assert.Equal(new object[] { 0m, 0m, 7 }, VatNetRate(4));
     }
 
     [Fact]
