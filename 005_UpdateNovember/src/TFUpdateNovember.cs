@@ -332,7 +332,7 @@ public partial class TFUpdateNovember : TForm
                 Monat = 0;
                 Jahr = 0;
             }
-            catch (System.IndexOutOfRangeException e)
+            catch (System.IndexOutOfRangeException)
             {
                 Tag = 0;
                 Monat = 0;
