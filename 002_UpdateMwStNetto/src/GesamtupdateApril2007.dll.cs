@@ -216,8 +216,8 @@ namespace UpdateMwStNetto {
         /// Initializes a new instance of the <see cref="TFUpdatMwStNetto"/> class.
         /// </summary>
         [Borland.Delphi.TIdentifierAttribute("CreateNew")]
-        public TFUpdatMwStNetto(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValueAttribute(0)] int Dummy, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.DefaultParameterValueAttribute(default(Borland.Vcl.CreateFlags))] Borland.Vcl.CreateFlags flags) : 
-                base(AOwner, Dummy, flags) {
+        public TFUpdatMwStNetto(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValueAttribute(0)] int Dummy, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.DefaultParameterValueAttribute(default(Borland.Vcl.CreateFlags))] Borland.Vcl.CreateFlags Flags) : 
+                base(AOwner, Dummy, Flags) {
         }
         #endregion
         
@@ -251,13 +251,11 @@ namespace UpdateMwStNetto {
             
             #region Methods
             public override object CreateInstance(System.ComponentModel.Component AOwner) {
-                object result = new UpdateMwStNetto.TFUpdatMwStNetto(AOwner);
-                return result;
+                return new UpdateMwStNetto.TFUpdatMwStNetto(AOwner);
             }
             
-            public override object CreateInstance(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValueAttribute(0)] int Dummy, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.DefaultParameterValueAttribute(default(Borland.Vcl.CreateFlags))] Borland.Vcl.CreateFlags flags) {
-                object result = new UpdateMwStNetto.TFUpdatMwStNetto(AOwner, Dummy, flags);
-                return result;
+            public override object CreateInstance(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValueAttribute(0)] int Dummy, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.DefaultParameterValueAttribute(default(Borland.Vcl.CreateFlags))] Borland.Vcl.CreateFlags Flags) {
+                return new UpdateMwStNetto.TFUpdatMwStNetto(AOwner, Dummy, Flags);
             }
             #endregion
         }

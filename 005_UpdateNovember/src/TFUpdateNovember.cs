@@ -372,8 +372,8 @@ public partial class TFUpdateNovember : TForm
     public TFUpdateNovember(System.ComponentModel.Component AOwner)
         : base(AOwner) { }
 
-    public TFUpdateNovember(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)]int Dummy, [System.Runtime.InteropServices.In][System.Runtime.InteropServices.DefaultParameterValue((Borland.Vcl.CreateFlags)0)]Borland.Vcl.CreateFlags CreateNew)
-        : base(AOwner, Dummy, CreateNew) { }
+    public TFUpdateNovember(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)]int Dummy, [System.Runtime.InteropServices.In][System.Runtime.InteropServices.DefaultParameterValue((Borland.Vcl.CreateFlags)0)]Borland.Vcl.CreateFlags Flags)
+        : base(AOwner, Dummy, Flags) { }
     #endregion
 
 }

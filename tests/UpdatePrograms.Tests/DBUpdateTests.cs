@@ -14,7 +14,7 @@ namespace UpdatePrograms.Tests
 
     private void Run()
     {
-      DBUpdate.Units.DBUpdate.FGesamtupdate = (TFGesamtupdate)TFGesamtupdate.ho.Instance.CreateInstance(Application);
+      DBUpdate.Units.DBUpdate.FGesamtupdate = (TFGesamtupdate)TFGesamtupdate.DBUpdateFactory.Instance.CreateInstance(Application);
       var form = DBUpdate.Units.DBUpdate.FGesamtupdate;
       Db.Activate(form, form.ADOConnection1);
     }

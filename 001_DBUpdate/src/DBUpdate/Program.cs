@@ -8,7 +8,7 @@ namespace DBUpdate
   {
     public static void Main()
     {
-      Application.CreateForm(TFGesamtupdate.ho.Instance, out Units.DBUpdate.FGesamtupdate);
+      Application.CreateForm(TFGesamtupdate.DBUpdateFactory.Instance, out Units.DBUpdate.FGesamtupdate);
       Application.Run();
     }
   }

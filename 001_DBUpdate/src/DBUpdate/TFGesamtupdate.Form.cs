@@ -21,7 +21,7 @@ namespace DBUpdate
       OnActivate = FormActivate;
     }
 
-    public partial class ho
+    public partial class DBUpdateFactory
     {
       public static new TForm.FormFactory Instance;
     }

@@ -626,40 +626,38 @@ namespace DBUpdate
     public TFGesamtupdate(System.ComponentModel.Component AOwner)
              : base(AOwner) {}
     [TIdentifier("CreateNew")]
-    public TFGesamtupdate(System.ComponentModel.Component AOwner, [DefaultParameterValue(0)] Int32 Dummy, [DefaultParameterValue( (CreateFlags)0 )] [In] Borland.Vcl.CreateFlags  r)
-             : base(AOwner, Dummy, r) {}
+    public TFGesamtupdate(System.ComponentModel.Component AOwner, [DefaultParameterValue(0)] Int32 Dummy, [DefaultParameterValue( (CreateFlags)0 )] [In] Borland.Vcl.CreateFlags  Flags)
+             : base(AOwner, Dummy, Flags) {}
     /// <summary>
     /// runtime type info object for TFGesamtupdate
     /// </summary>
     [ComVisible(false)]
     [CLSCompliant(false)]
-    public partial class ho : TForm.FormFactory
+    public partial class DBUpdateFactory : TForm.FormFactory
     {
-      public ho() : base()
+      public DBUpdateFactory() : base()
       {
         // Links this type info object to TFGesamtupdate, with TForm's type info as its parent.
         FInstanceTypeHandle = typeof(TFGesamtupdate).TypeHandle;
         FClassParent = TForm.FormFactory.Instance;
       }
       
-      static ho()
+      static DBUpdateFactory()
       {
         // A single instance of the type info is created when the class is first used.
-        Instance = new TFGesamtupdate.ho();
+        Instance = new TFGesamtupdate.DBUpdateFactory();
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TFGesamtupdate).TypeHandle);
       }
       public override System.Object CreateInstance(System.ComponentModel.Component AOwner)
       {
         // Creates the form with just an owner, for construction by type info.
-        System.Object r = new TFGesamtupdate(AOwner);
-        return r;
+        return new TFGesamtupdate(AOwner);
       }
-      public override System.Object CreateInstance(System.ComponentModel.Component AOwner, [DefaultParameterValue(0)] Int32 Dummy, [In] [DefaultParameterValue( (CreateFlags)0 )] Borland.Vcl.CreateFlags  r)
+      public override System.Object CreateInstance(System.ComponentModel.Component AOwner, [DefaultParameterValue(0)] Int32 Dummy, [In] [DefaultParameterValue( (CreateFlags)0 )] Borland.Vcl.CreateFlags  Flags)
       {
         // Creates the form through the CreateNew style constructor, passing the extra arguments
         // through unchanged.
-        System.Object x = new TFGesamtupdate(AOwner, Dummy, r);
-        return x;
+        return new TFGesamtupdate(AOwner, Dummy, Flags);
       }
     }
     #pragma warning restore 1591

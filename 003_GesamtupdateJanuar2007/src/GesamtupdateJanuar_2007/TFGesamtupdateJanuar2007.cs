@@ -363,7 +363,7 @@ namespace GesamtupdateJanuar_2007
 		}
 
 		[TIdentifierAttribute("CreateNew")]
-		public TFGesamtupdateJanuar2007(System.ComponentModel.Component AOwner, [DefaultParameterValue(0)] int Dummy, [DefaultParameterValue((CreateFlags)0), In] CreateFlags r) : base(AOwner, Dummy, r)
+		public TFGesamtupdateJanuar2007(System.ComponentModel.Component AOwner, [DefaultParameterValue(0)] int Dummy, [DefaultParameterValue((CreateFlags)0), In] CreateFlags Flags) : base(AOwner, Dummy, Flags)
 		{
 		}
 	}

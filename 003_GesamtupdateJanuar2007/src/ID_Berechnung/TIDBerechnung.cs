@@ -192,7 +192,7 @@ namespace ID_Berechnung
         /// The VCL CreateNew constructor form, which passes the arguments straight to TDataModule.
         /// </summary>
         [TIdentifier("CreateNew")]
-        public TIDBerechnung(Component AOwner, [DefaultParameterValue(0)] int Dummy, [In] [DefaultParameterValue(default(CreateFlags))] CreateFlags r) : base(AOwner, Dummy, r)
+        public TIDBerechnung(Component AOwner, [DefaultParameterValue(0)] int Dummy, [In] [DefaultParameterValue(default(CreateFlags))] CreateFlags Flags) : base(AOwner, Dummy, Flags)
         {
         }
     }
