@@ -23,45 +23,48 @@ namespace DBUpdate
       // input.
       DBUpdate.Units.DBUpdate.FGesamtupdate.Caption = "Update Vorgang Zahlungen wird ausgef\x00FChrt!";
       Int32 
-        r = 0, 
-        x = 0;
-      TADOQuery 
-        y;
-      TStrings 
-        z;
+        dashPos = 0, 
+        count = 0, 
+        length = 0;
       System.String 
-        a = default(System.String), 
-        b = default(System.String), 
-        c = "0", 
-        d = "0", 
-        e = "0", 
-        f = "0", 
-        g = default(System.String), 
-        i = default(System.String), 
-        j = default(System.String), 
-        k = default(System.String), 
-        l = default(System.String), 
-        m = "0", 
-        n = default(System.String), 
-        o = default(System.String), 
-        p = default(System.String), 
-        q = default(System.String), 
-        r1 = default(System.String), 
-        r2 = default(System.String), 
-        s = default(System.String), 
-        t = default(System.String), 
-        u = default(System.String);
-      c = "0";
-      d = "0";
-      e = "0";
-      f = "0";
+        organizerAccountId = default(System.String), 
+        income = default(System.String), 
+        incomeSum = "0", 
+        expenseSum = "0", 
+        payment = "0", 
+        downPayment = "0", 
+        collection = "0", 
+        expense = default(System.String), 
+        paymentTypeId = default(System.String), 
+        lastStatementId = default(System.String), 
+        customerAccountId = default(System.String), 
+        price = default(System.String), 
+        organizerPayment = "0", 
+        processId = default(System.String), 
+        recordId = default(System.String), 
+        month = default(System.String), 
+        year = default(System.String), 
+        bankId = default(System.String), 
+        organizerRest = default(System.String), 
+        amount = default(System.String), 
+        priceFormatted = default(System.String), 
+        balance = default(System.String), 
+        day = default(System.String), 
+        statementId = default(System.String), 
+        dateText = default(System.String), 
+        statementNumber = default(System.String), 
+        customerId = default(System.String);
+      incomeSum = "0";
+      expenseSum = "0";
+      payment = "0";
+      collection = "0";
       ADOQuery1.Active = false;
       ADOQuery1.SQL.Clear();
       // The organizer payment account comes from the first row of the parameter table. It is read
       // once and used to filter bank entries for every booking.
       ADOQuery1.SQL.Add("Select \"ZAHLUNG_VERANSTALTER_KT_ID_FK\" from \"VERWALTUNG_PARAMETER\"");
       ADOQuery1.Active = true;
-      a = SysUtils.Trim(ADOQuery1.Fields.get_Fields((0)).Text);
+      organizerAccountId = SysUtils.Trim(ADOQuery1.Fields.get_Fields(0).Text);
       ///zuerst die tabelle löschen
       ADOQuery1.SQL.Clear();
       // The table is emptied and its generator reset before the rebuild, so each booking gets
@@ -77,112 +80,111 @@ namespace DBUpdate
       ADOQuery1.Active = true;
       ///VorgangVeranstalterZahlung ermitteln
       while (!ADOQuery1.Eof) {
-        n = SysUtils.Trim(ADOQuery1.Fields.get_Fields((0)).Text);
+        processId = SysUtils.Trim(ADOQuery1.Fields.get_Fields(0).Text);
         // All totals are reset for each booking, so amounts from the previous booking never carry
         // into its row.
-        c = "0";
-        d = "0";
-        e = "0";
-        r1 = "0";
-        m = "0";
-        r2 = "0";
-        f = "0";
-        m = "0";
+        incomeSum = "0";
+        expenseSum = "0";
+        payment = "0";
+        organizerPayment = "0";
+        organizerRest = "0";
+        collection = "0";
+        organizerPayment = "0";
         ADOQuery2.Active = false;
         ADOQuery2.SQL.Clear();
         ADOQuery2.SQL.Add("Select Sum(\"PREIS1\") Gesamtpreis from \"VORGANG_LEISTUNGEN\" where \"VORGANG_ID_FK\"="+
           ":VORGANG_ID");
-        ADOQuery2.Parameters.ParamByName("VORGANG_ID").Value = n;
+        ADOQuery2.Parameters.ParamByName("VORGANG_ID").Value = processId;
         ADOQuery2.Active = true;
         // Sum returns NULL when a booking has no services. An empty text then leads to the
         // all-zero branch below.
-        if (!System.String.IsNullOrEmpty(ADOQuery2.Fields.get_Fields((0)).Text)) {
+        if (!System.String.IsNullOrEmpty(ADOQuery2.Fields.get_Fields(0).Text)) {
           // %10.2f pads to width 10 with two decimals and the result is trimmed. For example,
           // 1234.5 becomes "1234.50".
-          s = SysUtils.Format("%10.2f", new System.Object [] {SysUtils.StrToFloat(SysUtils.Trim(ADOQuery2.Fields.get_Fields((0)).Text))});
-          l = SysUtils.Trim(s);
+          priceFormatted = SysUtils.Format("%10.2f", new System.Object [] {SysUtils.StrToFloat(SysUtils.Trim(ADOQuery2.Fields.get_Fields(0).Text))});
+          price = SysUtils.Trim(priceFormatted);
           ADOQuery2.Active = false;
           ADOQuery2.SQL.Clear();
           ADOQuery2.SQL.Add("Select Max(\"AUSZUG_ID_PK\") Auszug_ID from \"BANK_AUSZUG\" where \"VORGANG_ID_FK\""+
             "=:VORGANG_ID");
-          ADOQuery2.Parameters.ParamByName("VORGANG_ID").Value = SysUtils.Trim(n);
+          ADOQuery2.Parameters.ParamByName("VORGANG_ID").Value = SysUtils.Trim(processId);
           ADOQuery2.Active = true;
-          j = ADOQuery2.Fields.get_Fields((0)).Text;
-          if (!System.String.IsNullOrEmpty(j)) {
+          lastStatementId = ADOQuery2.Fields.get_Fields(0).Text;
+          if (!System.String.IsNullOrEmpty(lastStatementId)) {
             ADOQuery2.Active = false;
             ADOQuery2.SQL.Clear();
             // Only entries booked on the organizer payment account read from the parameters are
             // summed here.
             ADOQuery2.SQL.Add("Select \"EINNAHME\",\"AUSGABE\" from \"BANK_AUSZUG\" where \"VORGANG_ID_FK\"=" + 
               ":VORGANG_ID"+" and \"KONTENRAHMEN_ID_FK\" ="+ ":KT_ID");
-            ADOQuery2.Parameters.ParamByName("VORGANG_ID").Value = n;
-            ADOQuery2.Parameters.ParamByName("KT_ID").Value = a;
+            ADOQuery2.Parameters.ParamByName("VORGANG_ID").Value = processId;
+            ADOQuery2.Parameters.ParamByName("KT_ID").Value = organizerAccountId;
             ADOQuery2.Active = true;
             while (!ADOQuery2.Eof) {
-              if (System.String.IsNullOrEmpty(b)) {
-                b = SysUtils.Trim(ADOQuery2.Fields.get_Fields((0)).Text);
-                if (System.String.IsNullOrEmpty(b)) {
-                  b = "0";
+              if (System.String.IsNullOrEmpty(income)) {
+                income = SysUtils.Trim(ADOQuery2.Fields.get_Fields(0).Text);
+                if (System.String.IsNullOrEmpty(income)) {
+                  income = "0";
                 }
-                c = b;
+                incomeSum = income;
               }
               else {
-                b = SysUtils.Trim(ADOQuery2.Fields.get_Fields((0)).Text);
-                if (System.String.IsNullOrEmpty(b)) {
-                  b = "0";
+                income = SysUtils.Trim(ADOQuery2.Fields.get_Fields(0).Text);
+                if (System.String.IsNullOrEmpty(income)) {
+                  income = "0";
                 }
 
-                c = SysUtils.FloatToStr(SysUtils.StrToFloat(c) + SysUtils.StrToFloat(b));
+                incomeSum = SysUtils.FloatToStr(SysUtils.StrToFloat(incomeSum) + SysUtils.StrToFloat(income));
               }
 
-              if (System.String.IsNullOrEmpty(g)) {
-                g = SysUtils.Trim(ADOQuery2.Fields.get_Fields((1)).Text);
-                if (System.String.IsNullOrEmpty(g)) {
-                  g = "0";
+              if (System.String.IsNullOrEmpty(expense)) {
+                expense = SysUtils.Trim(ADOQuery2.Fields.get_Fields(1).Text);
+                if (System.String.IsNullOrEmpty(expense)) {
+                  expense = "0";
                 }
 
-                r1 = g;
+                expenseSum = expense;
               }
               else {
-                g = SysUtils.Trim(ADOQuery2.Fields.get_Fields((1)).Text);
-                if (System.String.IsNullOrEmpty(g)) {
-                  g = "0";
+                expense = SysUtils.Trim(ADOQuery2.Fields.get_Fields(1).Text);
+                if (System.String.IsNullOrEmpty(expense)) {
+                  expense = "0";
                 }
 
-                r1 = SysUtils.FloatToStr(SysUtils.StrToFloat(r1) + SysUtils.StrToFloat(g));
+                expenseSum = SysUtils.FloatToStr(SysUtils.StrToFloat(expenseSum) + SysUtils.StrToFloat(expense));
               }
 
               ADOQuery2.Next();
             }
 
             ///ermitteln wieviel an Restzahlung hier bezahlt wurde
-            if (System.String.IsNullOrEmpty(c)) {
-              c = "0,00";
+            if (System.String.IsNullOrEmpty(incomeSum)) {
+              incomeSum = "0,00";
             }
-            if (System.String.IsNullOrEmpty(r1)) {
-              r1 = "0,00";
+            if (System.String.IsNullOrEmpty(expenseSum)) {
+              expenseSum = "0,00";
             }
 
-            // e is the total paid out to the organizer, AUSGABE minus EINNAHME on that account.
-            // For example, outflow 500 and inflow 200 give 300.
-            e = SysUtils.FloatToStr(SysUtils.StrToFloat(r1) - SysUtils.StrToFloat(c));
+            // The payment is the total paid out to the organizer, AUSGABE minus EINNAHME on that
+            // account. For example, outflow 500 and inflow 200 give 300.
+            payment = SysUtils.FloatToStr(SysUtils.StrToFloat(expenseSum) - SysUtils.StrToFloat(incomeSum));
             ADOQuery2.Active = false;
             ADOQuery2.SQL.Clear();
             ADOQuery2.SQL.Add("Select \"PREIS1\", \"ZAHLUNGSART_ID_FK\" from \"VORGANG_LEISTUNGEN\" where"+
               " \"VORGANG_ID_FK\"="+":VORGANG_ID");
-            ADOQuery2.Parameters.ParamByName("VORGANG_ID").Value = SysUtils.Trim(n);
+            ADOQuery2.Parameters.ParamByName("VORGANG_ID").Value = SysUtils.Trim(processId);
             ADOQuery2.Active = true;
             while (!ADOQuery2.Eof) {
-              i = ADOQuery2.Fields.get_Fields((1)).Text;
+              paymentTypeId = ADOQuery2.Fields.get_Fields(1).Text;
               ADOQuery3.Active = false;
               ADOQuery3.SQL.Clear();
               ADOQuery3.SQL.Add("Select \"ABKZ\" from \"ZAHLUNGSART\" where \"ZAHLUNGSART_ID_PK\"="+":ZAHLUNGSART_ID");
-              ADOQuery3.Parameters.ParamByName("ZAHLUNGSART_ID").Value = SysUtils.Trim(i);
+              ADOQuery3.Parameters.ParamByName("ZAHLUNGSART_ID").Value = SysUtils.Trim(paymentTypeId);
               ADOQuery3.Active = true;
-              // Only services whose payment type has the short code "Inkasso" add to f. All other
-              // payment types leave it unchanged.
-              if (SysUtils.Trim(ADOQuery3.Fields.get_Fields((0)).Text) == "Inkasso") {
-                f = SysUtils.FloatToStr(SysUtils.StrToFloat(f) + SysUtils.StrToFloat(ADOQuery2.Fields.get_Fields((0)).Text));
+              // Only services whose payment type has the short code "Inkasso" add to the
+              // collection. All other payment types leave it unchanged.
+              if (SysUtils.Trim(ADOQuery3.Fields.get_Fields(0).Text) == "Inkasso") {
+                collection = SysUtils.FloatToStr(SysUtils.StrToFloat(collection) + SysUtils.StrToFloat(ADOQuery2.Fields.get_Fields(0).Text));
               }
 
               ADOQuery2.Next();
@@ -190,62 +192,62 @@ namespace DBUpdate
 
             // The organizer's share is the price minus the Inkasso amounts. For example, price
             // 1000 and Inkasso 200 give 800.
-            m = SysUtils.FloatToStr(SysUtils.StrToFloat(l) - SysUtils.StrToFloat(f));
+            organizerPayment = SysUtils.FloatToStr(SysUtils.StrToFloat(price) - SysUtils.StrToFloat(collection));
           }
           else {
             ADOQuery2.Active = false;
             ADOQuery2.SQL.Clear();
             ADOQuery2.SQL.Add("Select \"PREIS1\", \"ZAHLUNGSART_ID_FK\" from \"VORGANG_LEISTUNGEN\" where"+
               " \"VORGANG_ID_FK\"="+":VORGANG_ID");
-            ADOQuery2.Parameters.ParamByName("VORGANG_ID").Value = SysUtils.Trim(n);
+            ADOQuery2.Parameters.ParamByName("VORGANG_ID").Value = SysUtils.Trim(processId);
             ADOQuery2.Active = true;
             while (!ADOQuery2.Eof) {
-              i = ADOQuery2.Fields.get_Fields((1)).Text;
+              paymentTypeId = ADOQuery2.Fields.get_Fields(1).Text;
               ADOQuery3.Active = false;
               ADOQuery3.SQL.Clear();
               ADOQuery3.SQL.Add("Select \"ABKZ\" from \"ZAHLUNGSART\" where \"ZAHLUNGSART_ID_PK\"="+":ZAHLUNGSART_ID");
-              ADOQuery3.Parameters.ParamByName("ZAHLUNGSART_ID").Value = SysUtils.Trim(i);
+              ADOQuery3.Parameters.ParamByName("ZAHLUNGSART_ID").Value = SysUtils.Trim(paymentTypeId);
               ADOQuery3.Active = true;
-              if (SysUtils.Trim(ADOQuery3.Fields.get_Fields((0)).Text) == "Inkasso") {
-                f = SysUtils.FloatToStr(SysUtils.StrToFloat(f) + SysUtils.StrToFloat(ADOQuery2.Fields.get_Fields((0)).Text));
+              if (SysUtils.Trim(ADOQuery3.Fields.get_Fields(0).Text) == "Inkasso") {
+                collection = SysUtils.FloatToStr(SysUtils.StrToFloat(collection) + SysUtils.StrToFloat(ADOQuery2.Fields.get_Fields(0).Text));
               }
 
               ADOQuery2.Next();
             }
 
             // With no Inkasso services, the organizer share is the full trimmed price.
-            if (f != "0") {
-              m = SysUtils.FloatToStr(SysUtils.StrToFloat(l) - SysUtils.StrToFloat(f));
+            if (collection != "0") {
+              organizerPayment = SysUtils.FloatToStr(SysUtils.StrToFloat(price) - SysUtils.StrToFloat(collection));
             }
             else {
-              m = SysUtils.Trim(l);
+              organizerPayment = SysUtils.Trim(price);
             }
 
           }
 
           ///ermitteln ob noch Betrag offen ist
-          r2 = SysUtils.FloatToStr(SysUtils.StrToFloat(m) - SysUtils.StrToFloat(e));
+          organizerRest = SysUtils.FloatToStr(SysUtils.StrToFloat(organizerPayment) - SysUtils.StrToFloat(payment));
         }
         else {
-          m = "0";
-          r2 = "0";
-          e = "0";
-          l = "0,00";
-          c = "0";
-          d = "0";
-          f = "0";
+          organizerPayment = "0";
+          organizerRest = "0";
+          payment = "0";
+          price = "0,00";
+          incomeSum = "0";
+          expenseSum = "0";
+          collection = "0";
         }
 
         // This is a string comparison, so only the literal "0" counts as zero here.
-        if (m == "0") {
-          r2 = "0";
-          e = "0";
+        if (organizerPayment == "0") {
+          organizerRest = "0";
+          payment = "0";
         }
 
-        if (l == "0") {
-          r2 = "0";
-          e = "0";
-          m = "0";
+        if (price == "0") {
+          organizerRest = "0";
+          payment = "0";
+          organizerPayment = "0";
         }
 
         ADOQuery4.SQL.Clear();
@@ -253,14 +255,14 @@ namespace DBUpdate
           "\"VERANSTALTER_RESTZAHLUNG\",\"ZAHLUNG\",\"PREIS\",\"INKASSO\") values ("+":VORGANG_ID"+", "
           +":VERANSTALTER_ZAHLUNG"+", "+":VERANSTALTER_RESTZAHLUNG"+", "+":ZAHLUNG"+", "
           +":PREIS"+", "+":INKASSO"+")");
-        ADOQuery4.Parameters.ParamByName("VORGANG_ID").Value = n;
+        ADOQuery4.Parameters.ParamByName("VORGANG_ID").Value = processId;
         // FloatToStr uses the local decimal separator, which may be a comma. It is turned into a
         // period before the value is passed as a parameter.
-        ADOQuery4.Parameters.ParamByName("VERANSTALTER_ZAHLUNG").Value = m.Replace(','  , '.');
-        ADOQuery4.Parameters.ParamByName("VERANSTALTER_RESTZAHLUNG").Value = r2.Replace(','  , '.');
-        ADOQuery4.Parameters.ParamByName("ZAHLUNG").Value = e.Replace(','  , '.');
-        ADOQuery4.Parameters.ParamByName("PREIS").Value = l.Replace(','  , '.');
-        ADOQuery4.Parameters.ParamByName("INKASSO").Value = f.Replace(','  , '.');
+        ADOQuery4.Parameters.ParamByName("VERANSTALTER_ZAHLUNG").Value = organizerPayment.Replace(','  , '.');
+        ADOQuery4.Parameters.ParamByName("VERANSTALTER_RESTZAHLUNG").Value = organizerRest.Replace(','  , '.');
+        ADOQuery4.Parameters.ParamByName("ZAHLUNG").Value = payment.Replace(','  , '.');
+        ADOQuery4.Parameters.ParamByName("PREIS").Value = price.Replace(','  , '.');
+        ADOQuery4.Parameters.ParamByName("INKASSO").Value = collection.Replace(','  , '.');
         ADOQuery4.ExecSQL();
         ADOQuery1.Next();
       }
@@ -272,68 +274,68 @@ namespace DBUpdate
       // This second pass updates the rows inserted by the first loop, so it must run after it. A
       // booking without a summary row is not updated here.
       while (!ADOQuery1.Eof) {
-        f = "0";
-        c = "0";
-        d = "0";
-        e = "0";
-        n = SysUtils.Trim(ADOQuery1.Fields.get_Fields((0)).Text);
+        collection = "0";
+        incomeSum = "0";
+        expenseSum = "0";
+        downPayment = "0";
+        processId = SysUtils.Trim(ADOQuery1.Fields.get_Fields(0).Text);
         ADOQuery2.Active = false;
         ADOQuery2.SQL.Clear();
         // The customer payment account is read from the parameters. Only entries on that account
         // count toward ANZAHLUNG.
         ADOQuery2.SQL.Add("Select \"ZAHLUNG_KUNDE_ID_FK\" from \"VERWALTUNG_PARAMETER\"");
         ADOQuery2.Active = true;
-        k = SysUtils.Trim(ADOQuery2.Fields.get_Fields((0)).Text);
+        customerAccountId = SysUtils.Trim(ADOQuery2.Fields.get_Fields(0).Text);
         ADOQuery2.Active = false;
         ADOQuery2.SQL.Clear();
         ADOQuery2.SQL.Add("Select Max(\"AUSZUG_ID_PK\") Auszug from \"BANK_AUSZUG\" where \"VORGANG_ID_FK\"="+":VORGANG_ID");
-        ADOQuery2.Parameters.ParamByName("VORGANG_ID").Value = n;
+        ADOQuery2.Parameters.ParamByName("VORGANG_ID").Value = processId;
         ADOQuery2.Active = true;
-        x = ADOQuery2.RecordCount;
-        if (x != 0) {
+        count = ADOQuery2.RecordCount;
+        if (count != 0) {
           ADOQuery2.Active = false;
           ADOQuery2.SQL.Clear();
           ADOQuery2.SQL.Add("Select \"EINNAHME\",\"AUSGABE\" from \"BANK_AUSZUG\" where \"VORGANG_ID_FK\"=" + 
             ":VORGANG_ID"+" and \"KONTENRAHMEN_ID_FK\" ="+ ":KT_ID");
-          ADOQuery2.Parameters.ParamByName("VORGANG_ID").Value = n;
-          ADOQuery2.Parameters.ParamByName("KT_ID").Value = k;
+          ADOQuery2.Parameters.ParamByName("VORGANG_ID").Value = processId;
+          ADOQuery2.Parameters.ParamByName("KT_ID").Value = customerAccountId;
           ADOQuery2.Active = true;
-          c = "0";
-          d = "0";
-          e = "0";
+          incomeSum = "0";
+          expenseSum = "0";
+          downPayment = "0";
           while (!ADOQuery2.Eof) {
-            if (System.String.IsNullOrEmpty(b)) {
-              b = SysUtils.Trim(ADOQuery2.Fields.get_Fields((0)).Text);
-              if (System.String.IsNullOrEmpty(b)) {
-                b = "0";
+            if (System.String.IsNullOrEmpty(income)) {
+              income = SysUtils.Trim(ADOQuery2.Fields.get_Fields(0).Text);
+              if (System.String.IsNullOrEmpty(income)) {
+                income = "0";
               }
 
-              c = b;
+              incomeSum = income;
             }
             else {
-              b = SysUtils.Trim(ADOQuery2.Fields.get_Fields((0)).Text);
-              if (System.String.IsNullOrEmpty(b)) {
-                b = "0";
+              income = SysUtils.Trim(ADOQuery2.Fields.get_Fields(0).Text);
+              if (System.String.IsNullOrEmpty(income)) {
+                income = "0";
               }
 
-              c = SysUtils.FloatToStr(SysUtils.StrToFloat(c) + SysUtils.StrToFloat(b));
+              incomeSum = SysUtils.FloatToStr(SysUtils.StrToFloat(incomeSum) + SysUtils.StrToFloat(income));
             }
 
-            if (System.String.IsNullOrEmpty(g)) {
-              g = SysUtils.Trim(ADOQuery2.Fields.get_Fields((1)).Text);
-              if (System.String.IsNullOrEmpty(g)) {
-                g = "0";
+            if (System.String.IsNullOrEmpty(expense)) {
+              expense = SysUtils.Trim(ADOQuery2.Fields.get_Fields(1).Text);
+              if (System.String.IsNullOrEmpty(expense)) {
+                expense = "0";
               }
 
-              d = g;
+              expenseSum = expense;
             }
             else {
-              g = SysUtils.Trim(ADOQuery2.Fields.get_Fields((1)).Text);
-              if (System.String.IsNullOrEmpty(g)) {
-                g = "0";
+              expense = SysUtils.Trim(ADOQuery2.Fields.get_Fields(1).Text);
+              if (System.String.IsNullOrEmpty(expense)) {
+                expense = "0";
               }
 
-              d = SysUtils.FloatToStr(SysUtils.StrToFloat(d) + SysUtils.StrToFloat(g));
+              expenseSum = SysUtils.FloatToStr(SysUtils.StrToFloat(expenseSum) + SysUtils.StrToFloat(expense));
             }
 
             ADOQuery2.Next();
@@ -341,10 +343,10 @@ namespace DBUpdate
 
           // The deposit is customer inflow minus outflow. For example, EINNAHME 600 and AUSGABE
           // 100 give 500.
-          e = SysUtils.FloatToStr(SysUtils.StrToFloat(c) - SysUtils.StrToFloat(d));
+          downPayment = SysUtils.FloatToStr(SysUtils.StrToFloat(incomeSum) - SysUtils.StrToFloat(expenseSum));
         }
         else {
-          e = "0";
+          downPayment = "0";
         }
 
         ADOQuery2.SQL.Clear();
@@ -352,8 +354,8 @@ namespace DBUpdate
         // deposit.
         ADOQuery2.SQL.Add("Update \"VORGANG_ZAHLUNGEN\" Set \"ANZAHLUNG\"="+":ANZAHLUNG"+
           " where \"VORGANG_ID_FK\"="+":VORGANG_ID");
-        ADOQuery2.Parameters.ParamByName("ANZAHLUNG").Value = e.Replace(','  , '.');
-        ADOQuery2.Parameters.ParamByName("VORGANG_ID").Value = n;
+        ADOQuery2.Parameters.ParamByName("ANZAHLUNG").Value = downPayment.Replace(','  , '.');
+        ADOQuery2.Parameters.ParamByName("VORGANG_ID").Value = processId;
         ADOQuery2.ExecSQL();
         ADOQuery1.Next();
       }
@@ -367,19 +369,19 @@ namespace DBUpdate
         while (!ADOQuery1.Eof) {
           // Pos is 1-based and returns 0 when there is no '-'. Values without a dash are left
           // alone, so already converted day.month.year dates are skipped on a rerun.
-          r = Borland.Delphi.Units.System.Pos("-", SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text));
-          if (r != 0) {
-            o = SysUtils.Trim(ADOQuery1.Fields.get_Fields((0)).Text);
+          dashPos = Borland.Delphi.Units.System.Pos("-", SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text));
+          if (dashPos != 0) {
+            recordId = SysUtils.Trim(ADOQuery1.Fields.get_Fields(0).Text);
             // This assumes a yyyy-mm-dd value with year at 0, month at 5 and day at 8. For
             // example, "1975-04-23" becomes "23.04.1975".
-            q = SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text).Substring(0, 4);
-            p = SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text).Substring(5, 2);
-            t = SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text).Substring(8, 2);
-            u = t+"."+p+"."+q;
+            year = SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text).Substring(0, 4);
+            month = SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text).Substring(5, 2);
+            day = SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text).Substring(8, 2);
+            dateText = day+"."+month+"."+year;
             ADOQuery2.SQL.Clear();
             ADOQuery2.SQL.Add("Update \"KUNDE\" Set \"GEB_DATUM\"="+":GEB_DATUM"+" where \"KD_ID_PK\"="+":KD_ID");
-            ADOQuery2.Parameters.ParamByName("GEB_DATUM").Value = u;
-            ADOQuery2.Parameters.ParamByName("KD_ID").Value = o;
+            ADOQuery2.Parameters.ParamByName("GEB_DATUM").Value = dateText;
+            ADOQuery2.Parameters.ParamByName("KD_ID").Value = recordId;
             ADOQuery2.ExecSQL();
           }
 
@@ -395,18 +397,18 @@ namespace DBUpdate
       ADOQuery1.Active = true;
       if (ADOQuery1.RecordCount != 0) {
         while (!ADOQuery1.Eof) {
-          r = Borland.Delphi.Units.System.Pos("-", SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text));
-          if (r != 0) {
-            o = SysUtils.Trim(ADOQuery1.Fields.get_Fields((0)).Text);
-            q = SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text).Substring(0, 4);
-            p = SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text).Substring(5, 2);
-            t = SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text).Substring(8, 2);
-            u = t+"."+p+"."+q;
+          dashPos = Borland.Delphi.Units.System.Pos("-", SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text));
+          if (dashPos != 0) {
+            recordId = SysUtils.Trim(ADOQuery1.Fields.get_Fields(0).Text);
+            year = SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text).Substring(0, 4);
+            month = SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text).Substring(5, 2);
+            day = SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text).Substring(8, 2);
+            dateText = day+"."+month+"."+year;
             ADOQuery2.SQL.Clear();
             ADOQuery2.SQL.Add("Update \"VERWALTUNG_MITARBEITER\" Set \"GEB_DATUM\"="+":GEB_DATUM"+" where \"MITARBEITER_ID_PK\"="
               +":MITARBEITER_ID");
-            ADOQuery2.Parameters.ParamByName("GEB_DATUM").Value = u;
-            ADOQuery2.Parameters.ParamByName("MITARBEITER_ID").Value = o;
+            ADOQuery2.Parameters.ParamByName("GEB_DATUM").Value = dateText;
+            ADOQuery2.Parameters.ParamByName("MITARBEITER_ID").Value = recordId;
             ADOQuery2.ExecSQL();
           }
 
@@ -422,18 +424,18 @@ namespace DBUpdate
       ADOQuery1.Active = true;
       if (ADOQuery1.RecordCount != 0) {
         while (!ADOQuery1.Eof) {
-          r = Borland.Delphi.Units.System.Pos("-", SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text));
-          if (r != 0) {
-            o = SysUtils.Trim(ADOQuery1.Fields.get_Fields((0)).Text);
-            q = SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text).Substring(0, 4);
-            p = SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text).Substring(5, 2);
-            t = SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text).Substring(8, 2);
-            u = t+"."+p+"."+q;
+          dashPos = Borland.Delphi.Units.System.Pos("-", SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text));
+          if (dashPos != 0) {
+            recordId = SysUtils.Trim(ADOQuery1.Fields.get_Fields(0).Text);
+            year = SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text).Substring(0, 4);
+            month = SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text).Substring(5, 2);
+            day = SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text).Substring(8, 2);
+            dateText = day+"."+month+"."+year;
             ADOQuery2.SQL.Clear();
             ADOQuery2.SQL.Add("Update \"KUNDE_AP\" Set \"GEB_DATUM\"="+":GEB_DATUM"+" where \"KD_AP_ID_PK\"="
               +":KD_AP_ID");
-            ADOQuery2.Parameters.ParamByName("GEB_DATUM").Value = u;
-            ADOQuery2.Parameters.ParamByName("KD_AP_ID").Value = o;
+            ADOQuery2.Parameters.ParamByName("GEB_DATUM").Value = dateText;
+            ADOQuery2.Parameters.ParamByName("KD_AP_ID").Value = recordId;
             ADOQuery2.ExecSQL();
           }
 
@@ -451,19 +453,19 @@ namespace DBUpdate
         while (!ADOQuery1.Eof) {
           // Blank values are skipped before the substring calls. Substring cannot take a short
           // empty string.
-          if (!System.String.IsNullOrEmpty(SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text))) {
-            r = Borland.Delphi.Units.System.Pos("-", SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text));
-            if (r != 0) {
-              o = SysUtils.Trim(ADOQuery1.Fields.get_Fields((0)).Text);
-              q = SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text).Substring(0, 4);
-              p = SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text).Substring(5, 2);
-              t = SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text).Substring(8, 2);
-              u = t+"."+p+"."+q;
+          if (!System.String.IsNullOrEmpty(SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text))) {
+            dashPos = Borland.Delphi.Units.System.Pos("-", SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text));
+            if (dashPos != 0) {
+              recordId = SysUtils.Trim(ADOQuery1.Fields.get_Fields(0).Text);
+              year = SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text).Substring(0, 4);
+              month = SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text).Substring(5, 2);
+              day = SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text).Substring(8, 2);
+              dateText = day+"."+month+"."+year;
               ADOQuery2.SQL.Clear();
               ADOQuery2.SQL.Add("Update \"KUNDE_AP\" Set \"GUELTIG_BIS\"="+":GUELTIG_BIS"+" where \"KD_AP_ID_PK\"="
                 +":KD_AP_ID");
-              ADOQuery2.Parameters.ParamByName("GUELTIG_BIS").Value = u;
-              ADOQuery2.Parameters.ParamByName("KD_AP_ID").Value = o;
+              ADOQuery2.Parameters.ParamByName("GUELTIG_BIS").Value = dateText;
+              ADOQuery2.Parameters.ParamByName("KD_AP_ID").Value = recordId;
               ADOQuery2.ExecSQL();
             }
 
@@ -482,46 +484,44 @@ namespace DBUpdate
       ADOQuery3.Active = true;
       if (ADOQuery3.RecordCount != 0) {
         while (!ADOQuery3.Eof) {
-          s = "0";
-          r2 = "0";
-          r1 = SysUtils.Trim(ADOQuery3.Fields.get_Fields((0)).Text);
+          balance = "0";
+          amount = "0";
+          bankId = SysUtils.Trim(ADOQuery3.Fields.get_Fields(0).Text);
           ADOQuery1.Active = false;
           ADOQuery1.SQL.Clear();
           ADOQuery1.SQL.Add("Select \"AUSZUG_ID_PK\",\"EINNAHME\", \"AUSGABE\", \"SALDO\" from \"BANK_AUSZUG\" where \"BANK_ID_FK\"="
             +":BANK_ID"+" order by \"AUSZUG_ID_PK\" ASC");
-          ADOQuery1.Parameters.ParamByName("BANK_ID").Value = SysUtils.Trim(r1);
+          ADOQuery1.Parameters.ParamByName("BANK_ID").Value = SysUtils.Trim(bankId);
           ADOQuery1.Active = true;
           if (ADOQuery1.RecordCount != 0) {
             // The first entry's SALDO is the opening balance and is not rewritten. Only the later
             // entries are recalculated from it. For example, opening 100, then income 50 gives
             // 150, then expense 30 gives 120.
-            s = SysUtils.Trim(ADOQuery1.Fields.get_Fields((3)).Text);
+            balance = SysUtils.Trim(ADOQuery1.Fields.get_Fields(3).Text);
             ADOQuery1.Next();
             while (!ADOQuery1.Eof) {
               // An entry counts as income only when EINNAHME is non-empty and not the text "0".
               // Otherwise its AUSGABE is subtracted.
-              if (SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text) != "0"&& !System.String.IsNullOrEmpty(SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text))) {
-                t = SysUtils.Trim(ADOQuery1.Fields.get_Fields((0)).Text);
-                r2 = SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text);
-                s = SysUtils.FloatToStr(SysUtils.StrToFloat(s) + SysUtils.StrToFloat(r2));
-                r2 = "0";
+              if (SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text) != "0"&& !System.String.IsNullOrEmpty(SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text))) {
+                statementId = SysUtils.Trim(ADOQuery1.Fields.get_Fields(0).Text);
+                amount = SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text);
+                balance = SysUtils.FloatToStr(SysUtils.StrToFloat(balance) + SysUtils.StrToFloat(amount));
+                amount = "0";
               }
               else {
-                t = SysUtils.Trim(ADOQuery1.Fields.get_Fields((0)).Text);
-                r2 = SysUtils.Trim(ADOQuery1.Fields.get_Fields((2)).Text);
+                statementId = SysUtils.Trim(ADOQuery1.Fields.get_Fields(0).Text);
+                amount = SysUtils.Trim(ADOQuery1.Fields.get_Fields(2).Text);
                 // AUSGABE must be numeric text here, because StrToFloat raises on an empty value.
-                s = SysUtils.FloatToStr(SysUtils.StrToFloat(s) - SysUtils.StrToFloat(r2));
-                r2 = "0";
+                balance = SysUtils.FloatToStr(SysUtils.StrToFloat(balance) - SysUtils.StrToFloat(amount));
+                amount = "0";
               }
 
-              y = ADOQuery2;
-              z = y.SQL;
-              z.Clear();
-              z.Add("Update \"BANK_AUSZUG\" Set \"SALDO\" = :SALDO"
+              ADOQuery2.SQL.Clear();
+              ADOQuery2.SQL.Add("Update \"BANK_AUSZUG\" Set \"SALDO\" = :SALDO"
                 +" where \"AUSZUG_ID_PK\"="+":AUSZUG_ID");
-              y.Parameters.ParamByName("SALDO").Value = s.Replace(','  , '.');
-              y.Parameters.ParamByName("AUSZUG_ID").Value = t;
-              y.ExecSQL();
+              ADOQuery2.Parameters.ParamByName("SALDO").Value = balance.Replace(','  , '.');
+              ADOQuery2.Parameters.ParamByName("AUSZUG_ID").Value = statementId;
+              ADOQuery2.ExecSQL();
               ADOQuery1.Next();
             }
 
@@ -530,8 +530,8 @@ namespace DBUpdate
             ADOQuery2.SQL.Clear();
             ADOQuery2.SQL.Add("Update \"BANK\" Set \"SALDO\" = :SALDO"
               +" where \"BANK_ID_PK\"="+":BANK_ID");
-            ADOQuery2.Parameters.ParamByName("SALDO").Value = s.Replace(','  , '.');
-            ADOQuery2.Parameters.ParamByName("BANK_ID").Value = r1;
+            ADOQuery2.Parameters.ParamByName("SALDO").Value = balance.Replace(','  , '.');
+            ADOQuery2.Parameters.ParamByName("BANK_ID").Value = bankId;
             ADOQuery2.ExecSQL();
           }
 
@@ -546,26 +546,26 @@ namespace DBUpdate
       ADOQuery1.SQL.Add("Select \"AUSZUG_ID_PK\", \"AUSZUG_NR\" from \"BANK_AUSZUG\"");
       ADOQuery1.Active = true;
       while (!ADOQuery1.Eof) {
-        t = SysUtils.Trim(ADOQuery1.Fields.get_Fields((0)).Text);
-        u = SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text);
-        x = (SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text) ?? "").Length;
+        statementId = SysUtils.Trim(ADOQuery1.Fields.get_Fields(0).Text);
+        statementNumber = SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text);
+        length = (SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text) ?? "").Length;
         // Statement numbers are left-padded to four characters. For example, "7" becomes "0007".
         // Values of four or more characters, and empty ones, are written back unchanged.
-        if (x == 1) {
-          u = "000"+u;
+        if (length == 1) {
+          statementNumber = "000"+statementNumber;
         }
-        else if (x == 2) {
-          u = "00"+u;
+        else if (length == 2) {
+          statementNumber = "00"+statementNumber;
         }
-        else if (x == 3) {
-          u = "0"+u;
+        else if (length == 3) {
+          statementNumber = "0"+statementNumber;
         }
 
         ADOQuery2.SQL.Clear();
         ADOQuery2.SQL.Add("Update \"BANK_AUSZUG\" Set \"AUSZUG_NR\"="+":AUSZUG_NR"+" where \"AUSZUG_ID_PK\"="
           +":AUSZUG_ID");
-        ADOQuery2.Parameters.ParamByName("AUSZUG_NR").Value = u;
-        ADOQuery2.Parameters.ParamByName("AUSZUG_ID").Value = t;
+        ADOQuery2.Parameters.ParamByName("AUSZUG_NR").Value = statementNumber;
+        ADOQuery2.Parameters.ParamByName("AUSZUG_ID").Value = statementId;
         ADOQuery2.ExecSQL();
         ADOQuery1.Next();
       }
@@ -577,25 +577,25 @@ namespace DBUpdate
       ADOQuery1.Active = true;
       if (ADOQuery1.RecordCount != 0) {
         while (!ADOQuery1.Eof) {
-          n = SysUtils.Trim(ADOQuery1.Fields.get_Fields((0)).Text);
-          u = SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text);
-          x = (SysUtils.Trim(ADOQuery1.Fields.get_Fields((1)).Text) ?? "").Length;
+          processId = SysUtils.Trim(ADOQuery1.Fields.get_Fields(0).Text);
+          customerId = SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text);
+          length = (SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text) ?? "").Length;
           // Customer numbers on bookings are left-padded to six characters. For example, "42"
           // becomes "000042". Longer values stay as they are.
-          if (x == 1) {
-            u = "00000"+u;
+          if (length == 1) {
+            customerId = "00000"+customerId;
           }
-          else if (x == 2) {
-            u = "0000"+u;
+          else if (length == 2) {
+            customerId = "0000"+customerId;
           }
-          else if (x == 3) {
-            u = "000"+u;
+          else if (length == 3) {
+            customerId = "000"+customerId;
           }
-          else if (x == 4) {
-            u = "00"+u;
+          else if (length == 4) {
+            customerId = "00"+customerId;
           }
-          else if (x == 5) {
-            u = "0"+u;
+          else if (length == 5) {
+            customerId = "0"+customerId;
           }
           else {
           }
@@ -603,8 +603,8 @@ namespace DBUpdate
           ADOQuery2.SQL.Clear();
           ADOQuery2.SQL.Add("Update \"VORGANG\" Set \"KD_ID_FK\"="+":KD_ID"+" where \"VORGANG_ID_PK\"="
             +":VORGANG_ID");
-          ADOQuery2.Parameters.ParamByName("KD_ID").Value = u;
-          ADOQuery2.Parameters.ParamByName("VORGANG_ID").Value = n;
+          ADOQuery2.Parameters.ParamByName("KD_ID").Value = customerId;
+          ADOQuery2.Parameters.ParamByName("VORGANG_ID").Value = processId;
           ADOQuery2.ExecSQL();
           ADOQuery1.Next();
         }
