@@ -140,8 +140,6 @@ public partial class TFUpdateNovember : TForm
         ADOQuery3!.SQL!.Clear();
         ADOQuery3!.SQL!.Add(SQL_string);
         ADOQuery3!.Active = true;
-        double summe_Umsatz,
-            summe_LohStbarVerk;
         while (!ADOQuery3!.Eof)
         {
             SQL_string =
@@ -165,9 +163,9 @@ public partial class TFUpdateNovember : TForm
             )
             {
                 // An empty PREIS counts as 0, so StrToFloat below does not fail on it.
-                var Zahlung = SysUtils.Trim(ADOQuery4!.Fields![2].Text);
-                if (string.IsNullOrEmpty(Zahlung))
-                    Zahlung = "0";
+                var Preis = SysUtils.Trim(ADOQuery4!.Fields![2].Text);
+                if (string.IsNullOrEmpty(Preis))
+                    Preis = "0";
                 var Police = SysUtils.Trim(ADOQuery3!.Fields![1].Text);
                 SQL_string = "Select Sum(\"EINNAHME\"), Sum(\"AUSGABE\") from \"BANK_AUSZUG\"";
                 // Bank entries are matched on this sale's POLICE. Each bracket also requires
@@ -224,21 +222,17 @@ public partial class TFUpdateNovember : TForm
                         Ausgabe = "0";
                     // The down payment is income minus expense from the matched entries. For
                     // example, EINNAHME 300 and AUSGABE 50 give "250".
-                    var Preise = SysUtils.FloatToStr(
-                        (summe_Umsatz = SysUtils.StrToFloat(SysUtils.Trim(Einnahme))
+                    var Anzahlung = SysUtils.FloatToStr(
+                        SysUtils.StrToFloat(SysUtils.Trim(Einnahme))
                             - SysUtils.StrToFloat(SysUtils.Trim(Ausgabe))
-                        )
                     );
                     // The remaining balance is PREIS minus the down payment. For example, PREIS
-                    // 1000 and down payment 250 give 750. The assignment inside the call also
-                    // keeps the numbers in summe_Umsatz and summe_LohStbarVerk.
+                    // 1000 and down payment 250 give 750.
                     var Restzahlungen = SysUtils.FloatToStr(
-                        (summe_LohStbarVerk =
-                            SysUtils.StrToFloat(Zahlung) - SysUtils.StrToFloat(Preise)
-                        )
+                        SysUtils.StrToFloat(Preis) - SysUtils.StrToFloat(Anzahlung)
                     );
-                    if (Preise == "")
-                        Preise = "0";
+                    if (Anzahlung == "")
+                        Anzahlung = "0";
                     if (Restzahlungen == "")
                         Restzahlungen = "0";
 
@@ -251,7 +245,7 @@ public partial class TFUpdateNovember : TForm
                         .SQL!
                         .Add(
                             "Update \"VORGANG_BARVERKAUF\" Set \"ANZAHLUNG\"='"
-                            + Preise.Replace(",","\u002E")
+                            + Anzahlung.Replace(",","\u002E")
                             + "'"
                             + ",\"RESTZAHLUNG\"="
                             + "'"
@@ -277,7 +271,7 @@ public partial class TFUpdateNovember : TForm
                         .SQL!
                         .Add(
                             "Update \"VORGANG_BARVERKAUF\" Set \"ANZAHLUNG\"='0',\"RESTZAHLUNG\"='"
-                            + Zahlung.Replace(",","\u002E")
+                            + Preis.Replace(",","\u002E")
                             + "'"
                             + " where \"POLICE\"="
                             + ":POLICE"
@@ -320,13 +314,13 @@ public partial class TFUpdateNovember : TForm
                 Monat = SysUtils.StrToInt(Teile[1]);
                 Jahr = SysUtils.StrToInt(Teile[2].Substring(0, 4));
             }
-            catch (EConvertError e)
+            catch (EConvertError)
             {
                 Tag = 0;
                 Monat = 0;
                 Jahr = 0;
             }
-            catch (System.ArgumentOutOfRangeException e)
+            catch (System.ArgumentOutOfRangeException)
             {
                 Tag = 0;
                 Monat = 0;
