@@ -17,7 +17,7 @@ namespace GesamtupdateJanuar_2007
             ADOQuery2.SQL.Add("Select Max(\"VORGANG_ID_PK\"),Max(\"RECHNUNGS_NR\") from \"VORGANG\"");
             ADOQuery2.Active= true;
 	
-			string rechnr = Borland.Vcl.Units.SysUtils.Trim(ADOQuery2.Fields.get_Fields(0).Text);
+			string vorgangnr = Borland.Vcl.Units.SysUtils.Trim(ADOQuery2.Fields.get_Fields(0).Text);
 			string rgnr = Borland.Vcl.Units.SysUtils.Trim(ADOQuery2.Fields.get_Fields(1).Text);
 	
 			ADOQuery2.SQL.Clear();
@@ -28,7 +28,7 @@ namespace GesamtupdateJanuar_2007
 						",\"VORGANG_STORNO_NR\" = "+"'"+"000001"+"'"+"where \"PARAMETER_ID_PK\"="+"'"+"1"+"'");
 			// The field order of the select above applies here: field 0 is the highest
 			// VORGANG_ID_PK and field 1 is the highest RECHNUNGS_NR.
-			ADOQuery2.Parameters.ParamByName("VORGANG_ID_FK").Value = rechnr;
+			ADOQuery2.Parameters.ParamByName("VORGANG_ID_FK").Value = vorgangnr;
 			ADOQuery2.Parameters.ParamByName("VORGANG_RECHNUNG_NR").Value = rgnr;
 			ADOQuery2.ExecSQL();
 	
@@ -63,23 +63,21 @@ namespace GesamtupdateJanuar_2007
 		               "where \"PARAMETER_ID_PK\"='1'");
 		        ADOQuery1.ExecSQL();
 			
-				string konterahm , prokt , belegnrmem , belkrmem , beldatmem ;
+				string vorstvoll , vorsthalb , ustvoll , usthalb , beldatmem ;
 
 
 		        int anz;
 
-		        konterahm = "";
-		        prokt = "";
+		        vorstvoll = "";
+		        vorsthalb = "";
 		        beldatmem = "";
-		        belegnrmem= "";
-		        belkrmem = "";
+		        ustvoll= "";
+		        usthalb = "";
 		        beldatmem = "";
 
-		        //Anzahl = Versendungskosten
-		        //Diese werden in Schreibung Name EC unterschieden	
-		        string anzvers, versguts;
-		        anzvers = "0";
-		        versguts = "0";
+		        string ust16, vst16;
+		        ust16 = "0";
+		        vst16 = "0";
 
 		        anz = 1;
 
@@ -93,12 +91,12 @@ namespace GesamtupdateJanuar_2007
 
 		       
 			
-		        konterahm = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(4).Text);
-		        prokt = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(5).Text);
-		        belegnrmem = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(6).Text);
-		        belkrmem = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(7).Text);
-		        anzvers = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(12).Text);
-		        versguts =  Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(13).Text);
+		        vorstvoll = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(4).Text);
+		        vorsthalb = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(5).Text);
+		        ustvoll = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(6).Text);
+		        usthalb = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(7).Text);
+		        ust16 = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(12).Text);
+		        vst16 =  Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(13).Text);
 
 				ADOQuery1.Active = false;
 		        ADOQuery1.SQL.Clear();
@@ -126,14 +124,14 @@ namespace GesamtupdateJanuar_2007
 		        //Index 0 ist Auszugsid
 
 
-		        string  trkonto, trprok, trbelnr ,trbelkrnr , szbelnr, belegnr , belegnrkr , szid, buchtext;
+		        string  trkonto, trprok, vorgangfk ,vorgangfkmem , datum, belegnr , belegnrkr , szid, buchtext;
 		        string idmem;
 
 				trkonto= "";
 		        trkonto= ""; 
 		        trprok="";
-		        trbelnr="";
-		        trbelkrnr="";
+		        vorgangfk="";
+		        vorgangfkmem="";
 		        // Without a row to number, the counters read above are written back unchanged.
 		        belegnr=belegnrmem_verw;
 		        belegnrkr=belegkrmem_verw;
@@ -144,8 +142,8 @@ namespace GesamtupdateJanuar_2007
 		            szid = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(0).Text);
 			        trkonto = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(1).Text);
 			        trprok = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(2).Text);
-			        trbelnr =  Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(3).Text);
-			        szbelnr =  Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(4).Text);
+			        vorgangfk =  Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(3).Text);
+			        datum =  Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(4).Text);
 			        buchtext = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(5).Text);
 
 		            // The first row takes the counters exactly as they are stored, which the reset
@@ -160,16 +158,16 @@ namespace GesamtupdateJanuar_2007
 			            // A row with the same DATUM and the same VORGANG_ID_FK as the row before
 			            // it keeps the previous BELEG_NR. Any change in either value gets a new
 			            // number from IdBerechnen.
-			            if ( (Borland.Vcl.Units.SysUtils.CompareStr(beldatmem, szbelnr) == 0)  && (Borland.Vcl.Units.SysUtils.CompareStr(trbelnr, trbelkrnr) ==0))
+			            if ( (Borland.Vcl.Units.SysUtils.CompareStr(beldatmem, datum) == 0)  && (Borland.Vcl.Units.SysUtils.CompareStr(vorgangfk, vorgangfkmem) ==0))
 			            {
 				            belegnr = belegnrmem_verw;
 
 				            //Hier dürfen so keine Belegkrs mehr vergeben werden!
 
 
-				            if ((Borland.Vcl.Units.SysUtils.CompareStr(konterahm, trkonto) == 0) || (Borland.Vcl.Units.SysUtils.CompareStr(prokt, trkonto ) == 0) ||
-					            (Borland.Vcl.Units.SysUtils.CompareStr(belegnrmem, trkonto) == 0) || (Borland.Vcl.Units.SysUtils.CompareStr(belkrmem, trkonto) == 0) ||
-					            (Borland.Vcl.Units.SysUtils.CompareStr(versguts, trkonto) == 0) || (Borland.Vcl.Units.SysUtils.CompareStr(anzvers, trkonto) == 0) )
+				            if ((Borland.Vcl.Units.SysUtils.CompareStr(vorstvoll, trkonto) == 0) || (Borland.Vcl.Units.SysUtils.CompareStr(vorsthalb, trkonto ) == 0) ||
+					            (Borland.Vcl.Units.SysUtils.CompareStr(ustvoll, trkonto) == 0) || (Borland.Vcl.Units.SysUtils.CompareStr(usthalb, trkonto) == 0) ||
+					            (Borland.Vcl.Units.SysUtils.CompareStr(vst16, trkonto) == 0) || (Borland.Vcl.Units.SysUtils.CompareStr(ust16, trkonto) == 0) )
 				            {
 
 					            belegnrkr = belegkrmem_verw;
@@ -189,9 +187,9 @@ namespace GesamtupdateJanuar_2007
 				            // the next one.
 				            belegnr = ID_Berechnung.Units.ID_Berechnung.IdBerechnung.IdBerechnen(ref belegnrmem_verw, ref idmem) ;
 
-				            if ((Borland.Vcl.Units.SysUtils.CompareStr(konterahm, trkonto) == 0) || (Borland.Vcl.Units.SysUtils.CompareStr(prokt, trkonto) == 0) ||
-					            (Borland.Vcl.Units.SysUtils.CompareStr(belegnrmem, trkonto) == 0) || (Borland.Vcl.Units.SysUtils.CompareStr(belkrmem, trkonto) == 0) ||
-					            (Borland.Vcl.Units.SysUtils.CompareStr(versguts, trkonto) == 0) || (Borland.Vcl.Units.SysUtils.CompareStr(anzvers, trkonto) == 0) ) 
+				            if ((Borland.Vcl.Units.SysUtils.CompareStr(vorstvoll, trkonto) == 0) || (Borland.Vcl.Units.SysUtils.CompareStr(vorsthalb, trkonto) == 0) ||
+					            (Borland.Vcl.Units.SysUtils.CompareStr(ustvoll, trkonto) == 0) || (Borland.Vcl.Units.SysUtils.CompareStr(usthalb, trkonto) == 0) ||
+					            (Borland.Vcl.Units.SysUtils.CompareStr(vst16, trkonto) == 0) || (Borland.Vcl.Units.SysUtils.CompareStr(ust16, trkonto) == 0) ) 
 				            {
 					            belegnrkr = belegkrmem_verw;
 
@@ -221,8 +219,8 @@ namespace GesamtupdateJanuar_2007
 
 			        // These hold the previous row's date and VORGANG_ID_FK for the grouping test
 			        // above.
-			        trbelkrnr = trbelnr;
-			        beldatmem = szbelnr;
+			        vorgangfkmem = vorgangfk;
+			        beldatmem = datum;
 
 				    anz = anz+1;
 			        ADOQuery1.Next();
@@ -266,7 +264,7 @@ namespace GesamtupdateJanuar_2007
             ADOQuery1.SQL.Add("(\"BANK_AUSZUG\".\"MWST_EUR\" = \"BANK_AUSZUG\".\"BETRAG_NETTO\") and (\"BANK_AUSZUG\".\"MWST_PRO\" <> '0')");
 		    ADOQuery1.Active= true;
 
-		    string anzw, anzw1, auszid, mwstw, nettow, ustgewn;
+		    string anzw, anzw1, auszid, mwstw, nettow;
 		    while (!ADOQuery1.Eof)
 		    {
 		        anzw = "0";
@@ -279,25 +277,19 @@ namespace GesamtupdateJanuar_2007
 			    // The VAT is taken out of the gross amount: BETRAG * rate / (100 + rate). For
 			    // example, 119 at 19 gives 19.00.
 			    mwstw = Borland.Vcl.Units.SysUtils.FloatToStr(Borland.Vcl.Units.SysUtils.StrToFloat(anzw1) * (Borland.Vcl.Units.SysUtils.StrToFloat(anzw)) / (100 + Borland.Vcl.Units.SysUtils.StrToFloat(anzw)));
-			    string Tempvar2 = "%10.2f";
-                object[] tempvar1 = new object[] {
-                    Borland.Vcl.Units.SysUtils.StrToFloat(mwstw)};
 			    // %10.2f rounds to two decimals and pads to a width of 10.
-			    mwstw = Borland.Vcl.Units.SysUtils.Format(Tempvar2, tempvar1);
+			    mwstw = Borland.Vcl.Units.SysUtils.Format("%10.2f", new object[] {Borland.Vcl.Units.SysUtils.StrToFloat(mwstw)});
 
 			    // The net amount is gross minus the already rounded VAT, so the two always add up
 			    // to the gross to the cent. For example, 119 - 19.00 = 100.00.
-			    ustgewn = Borland.Vcl.Units.SysUtils.FloatToStr(Borland.Vcl.Units.SysUtils.StrToFloat(anzw1) - Borland.Vcl.Units.SysUtils.StrToFloat(mwstw));
-			    string Tempvar4 = "%10.2f";
-                object[] tempvar3 = new object[] {
-                    Borland.Vcl.Units.SysUtils.StrToFloat(ustgewn)};
-			    ustgewn = Borland.Vcl.Units.SysUtils.Format(Tempvar4, tempvar3);
+			    nettow = Borland.Vcl.Units.SysUtils.FloatToStr(Borland.Vcl.Units.SysUtils.StrToFloat(anzw1) - Borland.Vcl.Units.SysUtils.StrToFloat(mwstw));
+			    nettow = Borland.Vcl.Units.SysUtils.Format("%10.2f", new object[] {Borland.Vcl.Units.SysUtils.StrToFloat(nettow)});
 
 			    ADOQuery2.Active = false;
 			    ADOQuery2.SQL.Clear();
 				// Under a locale with a decimal comma, Format writes '19,00'. The comma is swapped
 				// for a dot before the value is stored.
-				string _nottow = ustgewn.Replace( ',','.');
+				string _nottow = nettow.Replace( ',','.');
 				string _mwstw = mwstw.Replace( ',','.');
 			    
 			    ADOQuery2.SQL.Add(@"Update ""BANK_AUSZUG"" Set ""MWST_EUR""= :MWST_EUR"+",\"BETRAG_NETTO\"= :BETRAG_NETTO"+" where \"AUSZUG_ID_PK\"= :AUSZUG_ID_PK");
@@ -329,20 +321,14 @@ namespace GesamtupdateJanuar_2007
 			    anzw = Borland.Vcl.Units.SysUtils.Trim(ADOQuery1.Fields.get_Fields(2).Text);
 
 			    mwstw = Borland.Vcl.Units.SysUtils.FloatToStr(Borland.Vcl.Units.SysUtils.StrToFloat(anzw1) * (Borland.Vcl.Units.SysUtils.StrToFloat(anzw)) / (100 + Borland.Vcl.Units.SysUtils.StrToFloat(anzw)));
-			    string Tempvar6 = "%10.2f";
-                object[] tempvar5 = new object[] {
-                    Borland.Vcl.Units.SysUtils.StrToFloat(mwstw)};
-			    mwstw = Borland.Vcl.Units.SysUtils.Format(Tempvar6, tempvar5);
+			    mwstw = Borland.Vcl.Units.SysUtils.Format("%10.2f", new object[] {Borland.Vcl.Units.SysUtils.StrToFloat(mwstw)});
 
-			    ustgewn = Borland.Vcl.Units.SysUtils.FloatToStr(Borland.Vcl.Units.SysUtils.StrToFloat(anzw1) - Borland.Vcl.Units.SysUtils.StrToFloat(mwstw));
-			    string Tempvar8 = "%10.2f";
-                object[] tempvar7 = new object[] {
-                    Borland.Vcl.Units.SysUtils.StrToFloat(ustgewn)};
-			    ustgewn = Borland.Vcl.Units.SysUtils.Format(Tempvar8, tempvar7);
+			    nettow = Borland.Vcl.Units.SysUtils.FloatToStr(Borland.Vcl.Units.SysUtils.StrToFloat(anzw1) - Borland.Vcl.Units.SysUtils.StrToFloat(mwstw));
+			    nettow = Borland.Vcl.Units.SysUtils.Format("%10.2f", new object[] {Borland.Vcl.Units.SysUtils.StrToFloat(nettow)});
 
 			    ADOQuery2.Active = false;
 			    ADOQuery2.SQL.Clear();
-				string _nottow = ustgewn.Replace( ',','.');
+				string _nottow = nettow.Replace( ',','.');
 				string _mwstw = mwstw.Replace( ',','.');
 			    ADOQuery2.SQL.Add(@"Update ""BANK_AUSZUG"" Set ""MWST_EUR""= :MWST_EUR"+",\"BETRAG_NETTO\"= :BETRAG_NETTO"+" where \"AUSZUG_ID_PK\"= :AUSZUG_ID_PK");
 			    ADOQuery2.Parameters.ParamByName("MWST_EUR").Value = _mwstw;
